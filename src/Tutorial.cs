@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class Tutorial : MonoBehaviour {
+	public TutorialPlatform tutorialPlatform;
+	public UIStateToggleBtn button;
+	
+	bool running;
+	
+	/// <summary>
+	/// Reads false whenever no Tutorial object exists.
+	/// </summary>
+	static public bool Running {
+		get {
+			if (Instance == null) return false;
+			return Instance.running;
+		}
+	}
+	
+	static Tutorial instance;
+	static Tutorial Instance {
+		get {
+			if (instance == null) {
+				instance = (Tutorial) GameObject.FindObjectOfType(typeof(Tutorial));
+			}
+			if (instance == null)
+				Debug.Log("Tutorial not loaded.");
+			return instance;
+		}
+	}
+	
+	void Awake() {
+		instance = this;
+	}
+	
+	void Start() {
+		string state = Profile.RunTutorial ? "On" : "Off";
+		button.SetToggleState(state);
+	}
+	
+	/// <summary>
+	/// Shows the tutorial objects, holds the camera and blocks HUD input until Disable is called.
+	/// </summary>
+	static public void Run() {
+		if (Instance == null) return;
+		Instance.ChangeObjectsState(true);
+		CameraRunning.Instance.FixCamera();
+		HUD.Instance.BlockEvents();
+		Instance.running = true;
+	}
+	
+	static public void Disable() {
+		if (Instance == null) return;
+		Instance.ChangeObjectsState(false);
+		// Deactivating the whole object means Disable runs only once per scene load.
+		Instance.gameObject.SetActiveRecursively(false);
+		Instance.running = false;
+	}
+	
+	protected void ChangeObjectsState(bool active) {
+		if (tutorialPlatform)
+			tutorialPlatform.enabled = active;
+		TutorialInfo.Instance.gameObject.SetActiveRecursively(active);
+	}
+	
+	protected void ChangeButtonState() {
+		Profile.RunTutorial = !Profile.RunTutorial;
+	}
+}
