@@ -124,6 +124,7 @@ public class InventoryEquipmentManager : MonoBehaviour
 			var discountSign = entry.FindChild("Discount");
 			
 			entry.FindChild("Name").GetComponent<LanguageText>().textKey = consumable.itemName;
+			descriptionText.textKey = consumable.description;
 			// Init resolves the localized text first, so the count is appended to the translated
 			// description, e.g. "... 3".
 			descriptionText.Init();

@@ -77,6 +77,29 @@ public abstract class PlatformSelector : MonoBehaviour {
 		character = Character.Instance;
 	}
 	
+	/// <summary>
+	/// Draws the platform that follows current: its place relative to current (from the weights
+	/// kept for current's own place), its gap and height (from the level's jump curves, measured
+	/// from current's end) and its size. Returns the prefab, the position to spawn it at and its
+	/// place.
+	/// </summary>
+	public GameObject NextPlatform(Platform current, out Vector3 position, out Platform.Position place) {
+		place = positions[current.GetPosition()].Pick();
+		Vector3 end = current.WorldEnd();
+		Vector2 next;
+		if (place == Platform.Position.Up)
+			next = Up(end.x, end.y);
+		else if (place == Platform.Position.Down)
+			next = Down(end.x, end.y);
+		else
+			next = Far(end.x, end.y);
+		
+		Platform platform = Pick(PlatformController.GetPlatforms(weights.size.Pick()), next.y, PlatformController.SpawnBounds);
+		// next.x is the gap after current's end and next.y the height where the new platform begins.
+		position = platform.Center(new Vector3(end.x + next.x, next.y, end.z));
+		return platform.gameObject;
+	}
+	
 	protected abstract Vector2 Up(float x, float y);
 	protected abstract Vector2 Down(float x, float y);
 	protected abstract Vector2 Far(float x, float y);

@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+namespace Example
+{
+	/// <summary>
+	/// The start: does the engine's part. It registers a builder for each scene, builds the objects
+	/// that live across scenes once, loads the first scene, then runs frames of 1/30 s and feeds the
+	/// input read from standard input, one command a line:
+	///   a key name (space, up, right, escape, enter, f1...)  pressed in the next frame
+	///   tap NAME       press and release the control of that name, path or label
+	///   alert BUTTON   click a button of the native alert on screen
+	///   wait SECONDS   let the game run
+	///   show           print the texts on screen
+	///   background     the application goes to the background and comes back
+	/// End of input quits.
+	/// </summary>
+	public static class Program
+	{
+		public const float FrameTime = 1f / 30;
+		public const string FirstScene = "SplashScene";
+
+		public static int Main(string[] args)
+		{
+			string scene = FirstScene;
+			string data = System.Environment.GetEnvironmentVariable("GAME_DATA");
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--data" && i + 1 < args.Length)
+					data = args[++i];
+				else
+					scene = args[i];
+			}
+			Start(data, scene);
+			string line;
+			while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+				Run(line.Trim());
+			Engine.Quit();
+			return 0;
+		}
+
+		/// <summary>
+		/// Scenes registered, persistent objects built, first scene loaded.
+		/// </summary>
+		public static void Start(string dataPath, string scene)
+		{
+			Engine.SetLayer(8, "Environment");
+			Engine.SetLayer(9, "Enemy");
+			Engine.SetLayer(10, "WarmupTexture");
+			if (!string.IsNullOrEmpty(dataPath))
+				Engine.PersistentDataPath = dataPath;
+			Engine.RegisterScene(FirstScene, Menus.Splash);
+			Engine.RegisterScene("StartMenuScene", Menus.StartMenu);
+			Engine.RegisterScene("ChooseItemScene", Menus.ChooseItem);
+			Engine.RegisterScene("EquipScene", Menus.Equip);
+			Engine.RegisterScene("CoinsScene", Menus.Coins);
+			Engine.RegisterScene("MissionsScene", Menus.Missions);
+			Engine.RegisterScene("CreditsScene", Menus.Credits);
+			Engine.RegisterScene("GameScene", GameScene.Build);
+			Engine.RegisterScene("ResultsScene", Menus.Results);
+			Launch.Persistent();
+			Engine.LoadScene(scene);
+		}
+
+		public static void Run(string line)
+		{
+			if (line.Length == 0 || line.StartsWith("#")) return;
+			string[] parts = line.Split(new[] { ' ' }, 2);
+			string argument = parts.Length > 1 ? parts[1].Trim() : "";
+			switch (parts[0])
+			{
+				case "wait":
+					float seconds;
+					if (float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+						Wait(seconds);
+					else
+						Console.WriteLine("> wait needs seconds");
+					break;
+				case "tap":
+					if (Tap(argument))
+						Engine.Frame(FrameTime);
+					break;
+				case "alert":
+					if (!EtceteraAndroidManager.alertButtonClicked(argument))
+						Console.WriteLine("> no alert button " + argument);
+					Engine.Frame(FrameTime);
+					break;
+				case "show":
+					foreach (string text in Show())
+						Console.WriteLine(text);
+					break;
+				case "background":
+					Engine.ApplicationPause(true);
+					Engine.Frame(FrameTime);
+					Engine.ApplicationPause(false);
+					Engine.Frame(FrameTime);
+					break;
+				default:
+					try
+					{
+						Engine.PressKey(line);
+					}
+					catch (Exception)
+					{
+						Console.WriteLine("> unknown command " + line);
+						return;
+					}
+					Engine.Frame(FrameTime);
+					break;
+			}
+		}
+
+		public static void Wait(float seconds)
+		{
+			int frames = Mathf.Max(1, (int) Math.Round(seconds / FrameTime));
+			for (int i = 0; i < frames && !Engine.QuitRequested; i++)
+				Engine.Frame(FrameTime);
+		}
+
+		/// <summary>
+		/// Taps the first control that can be tapped whose object name or path is name, or else
+		/// whose text is name.
+		/// </summary>
+		public static bool Tap(string name)
+		{
+			AutoSpriteControlBase found = Find(name, false) ?? Find(name, true);
+			if (found == null)
+			{
+				Console.WriteLine("> nothing to tap called " + name);
+				return false;
+			}
+			if (!found.Reachable)
+			{
+				Console.WriteLine("> " + Path(found.gameObject) + " cannot be tapped now");
+				return false;
+			}
+			Console.WriteLine("> tap " + Path(found.gameObject));
+			return found.Tap();
+		}
+
+		static AutoSpriteControlBase Find(string name, bool byText)
+		{
+			AutoSpriteControlBase unreachable = null;
+			foreach (GameObject go in Engine.AllObjects())
+			{
+				AutoSpriteControlBase control = go.GetComponent<AutoSpriteControlBase>();
+				if (control == null) continue;
+				string path = Path(go);
+				bool match = byText ? Texts(go).Contains(name) : (go.name == name || path == name || path.EndsWith("/" + name));
+				if (!match) continue;
+				if (control.Reachable) return control;
+				if (unreachable == null) unreachable = control;
+			}
+			return unreachable;
+		}
+
+		static List<string> Texts(GameObject go)
+		{
+			List<string> texts = new List<string>();
+			foreach (SpriteText text in go.GetComponentsInChildren<SpriteText>())
+				texts.Add(text.PlainText);
+			return texts;
+		}
+
+		/// <summary>
+		/// Every text on screen, as "path: text", then what was drawn by OnGUI and the alert shown.
+		/// </summary>
+		public static List<string> Show()
+		{
+			List<string> lines = new List<string>();
+			lines.Add("[" + Application.loadedLevelName + "]");
+			foreach (GameObject go in Engine.AllObjects())
+			{
+				SpriteText text = go.GetComponent<SpriteText>();
+				if (text == null || !go.active || !text.renderer.enabled || text.PlainText.Trim().Length == 0) continue;
+				lines.Add(Path(go) + ": " + text.PlainText.Replace("\n", " / "));
+			}
+			foreach (string drawn in Engine.Gui)
+				lines.Add("gui " + drawn);
+			if (EtceteraAndroid.alertButtons.Length > 0)
+				lines.Add("alert: [" + string.Join("] [", EtceteraAndroid.alertButtons) + "]");
+			return lines;
+		}
+
+		public static string Path(GameObject go)
+		{
+			string path = go.name;
+			for (Transform parent = go.transform.parent; parent != null; parent = parent.parent)
+				path = parent.name + "/" + path;
+			return path;
+		}
+	}
+}
