@@ -238,21 +238,21 @@ namespace Example
 		static void TutorialSteps(TutorialPlatform platform, Transform move, Transform attack)
 		{
 			GameObject root = platform.root;
-			JumpTutorialTrigger jump = Trigger<JumpTutorialTrigger>(root, "JumpStep", 8, "TutorialJump");
+			JumpTutorialTrigger jump = Trigger<JumpTutorialTrigger>(root, "JumpStep", 20, "TutorialJump");
 			jump.highlightPosition = move;
-			TutorialEventChanger jumps = Make.Add<TutorialEventChanger>(root, "FreeJumps", 12, 1);
+			TutorialEventChanger jumps = Make.Add<TutorialEventChanger>(root, "FreeJumps", 24, 1);
 			jumps.onMoveBlocked = false;
 			Make.Box(jumps.gameObject, Vector3.zero, new Vector3(1, 6, 4), true);
-			AttackTutorialTrigger attackStep = Trigger<AttackTutorialTrigger>(root, "AttackStep", 20, "TutorialAttack");
+			AttackTutorialTrigger attackStep = Trigger<AttackTutorialTrigger>(root, "AttackStep", 32, "TutorialAttack");
 			attackStep.highlightPosition = attack;
-			GameObject enemy = (GameObject) Object.Instantiate(PrefabsInUse.enemy, new Vector3(24, 0, 0), Quaternion.identity);
+			GameObject enemy = (GameObject) Object.Instantiate(PrefabsInUse.enemy, new Vector3(28, 0, 0), Quaternion.identity);
 			enemy.transform.parent = root.transform;
-			GameObject free = Make.Obj("FreeAll", root, 30, 1);
+			GameObject free = Make.Obj("FreeAll", root, 44, 1);
 			Make.Box(free, Vector3.zero, new Vector3(1, 6, 4), true);
 			TutorialEventChanger changer = free.AddComponent<TutorialEventChanger>();
 			changer.onMoveBlocked = false;
 			changer.onAttackBlocked = false;
-			FlapsTutorialTrigger flaps = Trigger<FlapsTutorialTrigger>(root, "FlapsStep", 36, "TutorialFlaps");
+			FlapsTutorialTrigger flaps = Trigger<FlapsTutorialTrigger>(root, "FlapsStep", 48, "TutorialFlaps");
 			flaps.highlightPosition = move;
 			GameObject stone = (GameObject) Object.Instantiate(PrefabsInUse.blessedStone, new Vector3(44, 1.5f, 0), Quaternion.identity);
 			stone.transform.parent = root.transform;
@@ -288,10 +288,10 @@ namespace Example
 			flying.speedAcceleration = 0.05f;
 			flying.rotationSpeed = 2;
 			Transforming transforming = go.AddComponent<Transforming>();
-			transforming.toFlyingLocalPosition = new Vector3(-6, -4, 20);
+			transforming.toFlyingLocalPosition = new Vector3(-6, -1, 20);
 			transforming.toRunningLocalPosition = new Vector3(-8, -5, 20);
 			transforming.initFlyingOffset = new Vector3(0, 2, 0);
-			transforming.characterSpeed = 3;
+			transforming.characterSpeed = 6;
 
 			character.meshs = new Character.Meshs();
 			character.meshs.running = Mesh(go, "RunningMesh");
@@ -470,9 +470,8 @@ namespace Example
 
 			GameObject initial = PlatformObject("InitialPlatform", 60);
 			initial.transform.position = new Vector3(-10, 0, 0);
-			Spot(initial, "Start", 1, 12, 1.5f,
-				Config("RandomEquip", 10, 10, 10, 10, Draw(Environment.Stuff.RandomEquip, new Vector2(40, 1.5f))),
-				Config("Crystals", 10, 10, 10, 10, Draw(Environment.Stuff.Energy, Row(20, 1.5f, 5))));
+			Spot(initial, "Start", 1, 12, 1,
+				Config("Start", 10, 10, 10, 10, Draw(Environment.Stuff.RandomEquip, new Vector2(40, 0.5f)), Draw(Environment.Stuff.Energy, Row(8, 0.5f, 5))));
 			Platform initialPlatform = Ends(initial.AddComponent<Platform>());
 			initial.AddComponent<InitialPlatform>().platform = initialPlatform;
 			TutorialPlatform tutorial = initial.AddComponent<TutorialPlatform>();

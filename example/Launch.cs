@@ -167,7 +167,7 @@ namespace Example
 
 		static string Words(string name)
 		{
-			return System.Text.RegularExpressions.Regex.Replace(name, "(?<=[a-z])(?=[A-Z])", " ");
+			return System.Text.RegularExpressions.Regex.Replace(name, "(?<=[a-z])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])", " ");
 		}
 	}
 }

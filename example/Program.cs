@@ -10,7 +10,7 @@ namespace Example
 	/// that live across scenes once, loads the first scene, then runs frames of 1/30 s and feeds the
 	/// input read from standard input, one command a line:
 	///   a key name (space, up, right, escape, enter, f1...)  pressed in the next frame
-	///   tap NAME       press and release the control of that name, path or label
+	///   tap NAME       press and release the control of that name, path or text, in the next frame
 	///   alert BUTTON   click a button of the native alert on screen
 	///   wait SECONDS   let the game run
 	///   show           print the texts on screen
@@ -83,8 +83,12 @@ namespace Example
 						Engine.Frame(FrameTime);
 					break;
 				case "alert":
-					if (!EtceteraAndroidManager.alertButtonClicked(argument))
+					if (Array.IndexOf(EtceteraAndroid.alertButtons, argument) < 0)
+					{
 						Console.WriteLine("> no alert button " + argument);
+						break;
+					}
+					Engine.During(() => EtceteraAndroidManager.alertButtonClicked(argument));
 					Engine.Frame(FrameTime);
 					break;
 				case "show":
@@ -131,13 +135,14 @@ namespace Example
 				Console.WriteLine("> nothing to tap called " + name);
 				return false;
 			}
-			if (!found.Reachable)
+			if (!found.Reachable || !OnScreen(found.gameObject))
 			{
 				Console.WriteLine("> " + Path(found.gameObject) + " cannot be tapped now");
 				return false;
 			}
 			Console.WriteLine("> tap " + Path(found.gameObject));
-			return found.Tap();
+			Engine.During(() => found.Tap());
+			return true;
 		}
 
 		static AutoSpriteControlBase Find(string name, bool byText)
@@ -150,7 +155,7 @@ namespace Example
 				string path = Path(go);
 				bool match = byText ? Texts(go).Contains(name) : (go.name == name || path == name || path.EndsWith("/" + name));
 				if (!match) continue;
-				if (control.Reachable) return control;
+				if (control.Reachable && OnScreen(go)) return control;
 				if (unreachable == null) unreachable = control;
 			}
 			return unreachable;
@@ -174,7 +179,7 @@ namespace Example
 			foreach (GameObject go in Engine.AllObjects())
 			{
 				SpriteText text = go.GetComponent<SpriteText>();
-				if (text == null || !go.active || !text.renderer.enabled || text.PlainText.Trim().Length == 0) continue;
+				if (text == null || !go.active || !text.renderer.enabled || text.PlainText.Trim().Length == 0 || !OnScreen(go)) continue;
 				lines.Add(Path(go) + ": " + text.PlainText.Replace("\n", " / "));
 			}
 			foreach (string drawn in Engine.Gui)
@@ -182,6 +187,22 @@ namespace Example
 			if (EtceteraAndroid.alertButtons.Length > 0)
 				lines.Add("alert: [" + string.Join("] [", EtceteraAndroid.alertButtons) + "]");
 			return lines;
+		}
+
+		/// <summary>
+		/// An object under a camera is on screen when it lies within that camera's view.
+		/// </summary>
+		static bool OnScreen(GameObject go)
+		{
+			for (Transform parent = go.transform.parent; parent != null; parent = parent.parent)
+			{
+				Camera camera = parent.GetComponent<Camera>();
+				if (camera == null || !camera.orthographic) continue;
+				Vector3 offset = go.transform.position - parent.position;
+				float height = camera.orthographicSize;
+				return Mathf.Abs(offset.y) <= height && Mathf.Abs(offset.x) <= height * Screen.width / Screen.height;
+			}
+			return true;
 		}
 
 		public static string Path(GameObject go)

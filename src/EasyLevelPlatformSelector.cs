@@ -11,8 +11,8 @@ public class EasyLevelPlatformSelector : PlatformSelector
 
     protected override Vector2 Up(float x0, float y0)
     {
-        // v and v0 both read the same vertical speed, so the formulas receive it twice.
-        float v = character.speed.y;
+        // v is the horizontal run speed and v0 the vertical jump speed, as the formulas take them.
+        float v = character.speed.x;
         float v0 = character.speed.y;
         float a = character.acceleration.y;
 
@@ -57,7 +57,7 @@ public class EasyLevelPlatformSelector : PlatformSelector
 
     protected override Vector2 Down(float x0, float y0)
     {
-        float v = character.speed.y;
+        float v = character.speed.x;
         float v0 = character.speed.y;
         float a = character.acceleration.y;
 
@@ -84,7 +84,7 @@ public class EasyLevelPlatformSelector : PlatformSelector
 
     protected override Vector2 Far(float x0, float y0)
     {
-        float v = character.speed.y;
+        float v = character.speed.x;
         float v0 = character.speed.y;
         float a = character.acceleration.y;
 

@@ -11,7 +11,7 @@ public class ExtremeLevelPlatformSelector : PlatformSelector
 
     protected override Vector2 Up(float x0, float y0)
     {
-        float v = character.speed.y;
+        float v = character.speed.x;
         float v0 = character.speed.y;
         float a = character.acceleration.y;
         // The ascent is modelled in two parts: jumpTime seconds at the vertical speed, then a free
@@ -20,7 +20,7 @@ public class ExtremeLevelPlatformSelector : PlatformSelector
 
         float time = -v * v0 / a; // Time till max height
         float hFloor = FormulaY(time, v, v0, a); // Height floor for platform
-        // Rising at speed v for jumpTime t covers v * t; with v = 10 and t = 0.3 that is 3 units.
+        // Running at speed v for jumpTime t covers v * t; with v = 10 and t = 0.3 that is 3 units.
         float hCeil = v * t; // Height ceiling for platform
         float hCeil2 = v0 * t; // Height ceiling for platform
 
@@ -63,7 +63,7 @@ public class ExtremeLevelPlatformSelector : PlatformSelector
 
     protected override Vector2 Down(float x0, float y0)
     {
-        float v = character.speed.y;
+        float v = character.speed.x;
         float v0 = character.speed.y;
         float a = character.acceleration.y;
         float t = Running.Instance.jumpTime;
@@ -93,7 +93,7 @@ public class ExtremeLevelPlatformSelector : PlatformSelector
 
     protected override Vector2 Far(float x0, float y0)
     {
-        float v = character.speed.y;
+        float v = character.speed.x;
         float v0 = character.speed.y;
         float a = character.acceleration.y;
         float t = Running.Instance.jumpTime;

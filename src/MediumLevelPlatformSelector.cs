@@ -11,7 +11,7 @@ public class MediumLevelPlatformSelector : PlatformSelector
 
     protected override Vector2 Up(float x0, float y0)
     {
-        float v = character.speed.y;
+        float v = character.speed.x;
         float v0 = character.speed.y;
         float a = character.acceleration.y;
         float t = Running.Instance.jumpTime;
@@ -57,7 +57,7 @@ public class MediumLevelPlatformSelector : PlatformSelector
 
     protected override Vector2 Down(float x0, float y0)
     {
-        float v = character.speed.y;
+        float v = character.speed.x;
         float v0 = character.speed.y;
         float a = character.acceleration.y;
         float t = Running.Instance.jumpTime;
@@ -87,7 +87,7 @@ public class MediumLevelPlatformSelector : PlatformSelector
 
     protected override Vector2 Far(float x0, float y0)
     {
-        float v = character.speed.y;
+        float v = character.speed.x;
         float v0 = character.speed.y;
         float a = character.acceleration.y;
         float t = Running.Instance.jumpTime;

@@ -189,6 +189,19 @@ namespace UnityEngine
 
 			RunStarts();
 			Physics.TriggerPass();
+			Action[] input = hostInput.ToArray();
+			hostInput.Clear();
+			foreach (Action action in input)
+			{
+				try
+				{
+					action();
+				}
+				catch (Exception e)
+				{
+					Report(e);
+				}
+			}
 			SendToAll("Update", null, true);
 			RunInvokes();
 			RunCoroutines();
@@ -262,6 +275,15 @@ namespace UnityEngine
 
 		// ---- Input and application events from the host ----
 
+		// Input that the host hands to the game inside the next frame, before the Updates (a touch
+		// on a control, a native plug-in's callback).
+		public static void During(Action action)
+		{
+			hostInput.Add(action);
+		}
+
+		static readonly List<Action> hostInput = new List<Action>();
+
 		public static void PressKey(KeyCode key)
 		{
 			Input.QueueKey(key);
@@ -296,6 +318,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			hold = 0;
+			hostInput.Clear();
 			pendingWake.Clear();
 			pendingWakeSet.Clear();
 			pendingLoad = null;
@@ -334,7 +357,8 @@ namespace UnityEngine
 		internal static void Report(Exception e)
 		{
 			Exceptions.Add(e);
-			Debug.LogError(e.ToString());
+			string trace = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0].Trim();
+			Debug.LogError(e.GetType().Name + ": " + e.Message + " " + trace);
 		}
 
 		static bool Live(GameObject go)

@@ -74,12 +74,28 @@ namespace UnityEngine
 			}
 		}
 
+		// Activation: every object of the hierarchy is active before any of them wakes.
 		public void SetActiveRecursively(bool state)
+		{
+			if (state)
+				Engine.BeginHold();
+			try
+			{
+				SetActiveTree(state);
+			}
+			finally
+			{
+				if (state)
+					Engine.EndHold();
+			}
+		}
+
+		void SetActiveTree(bool state)
 		{
 			Transform[] children = m_Transform.children.ToArray();
 			active = state;
 			foreach (Transform child in children)
-				child.gameObject.SetActiveRecursively(state);
+				child.gameObject.SetActiveTree(state);
 		}
 
 		internal void Attach(Component c)
