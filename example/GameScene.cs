@@ -300,7 +300,7 @@ namespace Example
 			running.spine = Make.Obj("Spine", character.meshs.running, 0, 1.2f).transform;
 
 			GameObject weapon = Make.Obj("Weapon", go);
-			Make.Box(weapon, new Vector3(1.5f, 1, 0), new Vector3(3, 2, 2), true).enabled = false;
+			Make.Box(weapon, new Vector3(0, 1, 1.5f), new Vector3(2, 2, 3), true).enabled = false;
 			character.weapon = weapon.AddComponent<WeaponHit>();
 			weapon.AddComponent<TimedColliderDestructor>().enabled = false;
 			character.trail = Make.Add<TrailRenderer>(go, "Trail");

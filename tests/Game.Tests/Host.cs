@@ -31,13 +31,49 @@ namespace Game.Tests
 						field.SetValue(null, null);
 			typeof(Profile).GetField("_data", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			Profile.lastSaveTime = 0;
+			if (data == null && Data != null && Directory.Exists(Data))
+				Directory.Delete(Data, true);
 			Data = data ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+			UnityEngine.Random.seed = 1;
 			Program.Start(Data, scene);
+		}
+
+		/// <summary>
+		/// A run past the mission overview, without the tutorial.
+		/// </summary>
+		public static Character Run()
+		{
+			Launch("GameScene");
+			Profile.RunTutorial = false;
+			Do("space");
+			return Character.Instance;
+		}
+
+		/// <summary>
+		/// Puts a stuff of the platforms' kind at distance ahead of the character, on its ground.
+		/// </summary>
+		public static GameObject Ahead(Environment.Stuff stuff, float distance, float height = 0)
+		{
+			Vector3 position = Character.Instance.myTransform.position + new Vector3(distance, height, 0);
+			return Spawner.Spawn(PlatformController.GetStuff(stuff), position, Quaternion.identity);
 		}
 
 		public static void Wait(float seconds)
 		{
 			Program.Wait(seconds);
+		}
+
+		/// <summary>
+		/// Lets the game run until done holds, at most seconds; true if it came to hold.
+		/// </summary>
+		public static bool Until(Func<bool> done, float seconds)
+		{
+			for (float t = 0; t < seconds; t += Program.FrameTime)
+			{
+				if (done()) return true;
+				Engine.Frame(Program.FrameTime);
+			}
+			return done();
 		}
 
 		public static void Do(params string[] commands)
