@@ -245,7 +245,7 @@ namespace Example
 			Make.Box(jumps.gameObject, Vector3.zero, new Vector3(1, 6, 4), true);
 			AttackTutorialTrigger attackStep = Trigger<AttackTutorialTrigger>(root, "AttackStep", 32, "TutorialAttack");
 			attackStep.highlightPosition = attack;
-			GameObject enemy = (GameObject) Object.Instantiate(PrefabsInUse.enemy, new Vector3(28, 0, 0), Quaternion.identity);
+			GameObject enemy = (GameObject) Object.Instantiate(PrefabsInUse.enemy, new Vector3(25, 0, 0), Quaternion.identity);
 			enemy.transform.parent = root.transform;
 			GameObject free = Make.Obj("FreeAll", root, 44, 1);
 			Make.Box(free, Vector3.zero, new Vector3(1, 6, 4), true);

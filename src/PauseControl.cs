@@ -48,9 +48,8 @@ public class PauseControl : MonoBehaviour
 	
 	void Update()
 	{
-		// && binds tighter than ||, so keypad Enter calls Unpause even when not paused; only Space
-		// requires paused.
-		if (paused && Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.KeypadEnter))
+		// Space and keypad Enter resume only while paused.
+		if (paused && (Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.KeypadEnter)))
 		{
 			Unpause();
 		}
