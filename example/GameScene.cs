@@ -167,7 +167,7 @@ namespace Example
 			info.highlight = highlight.AddComponent<TutorialHighlight>();
 			highlight.active = false;
 
-			GameObject dialogObject = Make.Obj("MissionDialog", guiCamera, 0, 450);
+			GameObject dialogObject = Make.Obj("MissionDialog", guiCamera, 0, 340);
 			dialogObject.AddComponent<MissionDialog>().uiMission = Menus.MissionCard(dialogObject, "CompletedMission");
 
 			Make.Obj("LifeCycle", guiCamera).AddComponent<LifeCycleManager>().pauseControl = pause;

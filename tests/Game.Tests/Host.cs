@@ -30,6 +30,7 @@ namespace Game.Tests
 					if (typeof(Delegate).IsAssignableFrom(field.FieldType))
 						field.SetValue(null, null);
 			typeof(Profile).GetField("_data", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			typeof(RecordPlaque).GetField("viewed", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 			Profile.lastSaveTime = 0;
 			if (data == null && Data != null && Directory.Exists(Data))
 				Directory.Delete(Data, true);
