@@ -3,7 +3,8 @@ using UnityEngine;
 using System.Reflection;
 
 /// <summary>
-/// Looks up tuning values by name, either from a file or from this component's public properties.
+/// Looks up tuning values by name, either from the settings file or from this component's public
+/// fields.
 /// </summary>
 public class Settings : MonoBehaviour {
 	private const string CHARACTER = "Character";
@@ -11,6 +12,7 @@ public class Settings : MonoBehaviour {
 	private static Settings _instance;
 	
 	public bool useFile;
+	public string fileName = "Settings.ini";
 	public static string LIMITE_MAXIMO = "characterLimiteMaximo";
 	
 	public float characterLimiteMaximo;
@@ -28,17 +30,17 @@ public class Settings : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// With useFile set, this calls FloatValue, which calls this again with no exit.
+	/// With useFile set, the value is read from the section of the settings file, as the type of
+	/// the field of that name.
 	/// </summary>
 	public static object GetPropertyValue (string section, string key) {
+		FieldInfo fieldinfo = Instance.GetType().GetField(key);
 		if(Instance.useFile) {
-			return FloatValue(section, key);
+			string value = new IniFile(Application.dataPath + "/" + Instance.fileName).IniReadValue(section, key);
+			return System.Convert.ChangeType(value, fieldinfo.FieldType, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
-		// GetProperty finds properties only, not fields such as characterLimiteMaximo; an unknown
-		// name gives null and a throw here.
-		PropertyInfo propinfo = Instance.GetType().GetProperty(key);
-		return propinfo.GetValue(Instance, null);
+		return fieldinfo.GetValue(Instance);
 	}
 	
 	void Awake () {

@@ -72,6 +72,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
 		public static bool isEditor { get { return false; } }
 		public static string persistentDataPath { get { return Engine.PersistentDataPath; } }
+		// The folder the game's data files ship in: the program's own folder.
+		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 
 		public static void LoadLevel(string name)
 		{
