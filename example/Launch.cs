@@ -22,7 +22,18 @@ namespace Example
 				root.AddComponent<Alert>();
 				root.AddComponent<FakeDeltaTime>();
 				root.AddComponent<PlatformLeaderboard>();
-				root.AddComponent<LanguageManager>();
+				LanguageManager languages = root.AddComponent<LanguageManager>();
+				RegionFont japanese = Make.Add<RegionFont>(root, "JapaneseFont");
+				japanese.region = "Japanese";
+				japanese.font = Make.Font;
+				japanese.material = Make.Material("JapaneseFont", 1024, 1024);
+				japanese.coordinates = new TextAsset("japanese font coordinates");
+				japanese.lineSpacing = 1.3f;
+				japanese.characterSizeMultipler = 0.8f;
+				languages.fonts = new RegionFont[] { japanese };
+				PrefabLib prefabs = root.AddComponent<PrefabLib>();
+				prefabs.keys = new System.Collections.Generic.List<string> { "Clouds" };
+				prefabs.prefabs = new System.Collections.Generic.List<GameObject> { Make.Prefab(Make.Sprite(null, "Clouds", 0, 200)) };
 
 				GameObject music = Make.Obj("BackgroundMusic", root);
 				Make.Audio(music, "none");

@@ -7,6 +7,20 @@ namespace Example
 	/// </summary>
 	static class Make
 	{
+		static Material font;
+
+		/// <summary>
+		/// The font material that the texts share.
+		/// </summary>
+		public static Material Font
+		{
+			get
+			{
+				if (font == null) font = Material("Font", 512, 512);
+				return font;
+			}
+		}
+
 		public static GameObject Obj(string name, Transform parent, float x = 0, float y = 0, float z = 0)
 		{
 			GameObject go = new GameObject(name);
@@ -33,7 +47,7 @@ namespace Example
 			GameObject go = Obj(name, parent, x, y);
 			SpriteText spriteText = go.AddComponent<SpriteText>();
 			spriteText.Text = text;
-			spriteText.GetComponent<MeshRenderer>().sharedMaterial = Material("Font");
+			spriteText.GetComponent<MeshRenderer>().sharedMaterial = Font;
 			if (key != null)
 				go.AddComponent<LanguageText>().textKey = key;
 			else

@@ -69,12 +69,30 @@ namespace Example
 			go.AddComponent<VersionSelector>().versionPrefab = Make.Prefab(version);
 		}
 
+		/// <summary>
+		/// The root of a menu screen, named for ScreenManager.
+		/// </summary>
+		static GameObject Screen(string name)
+		{
+			GameObject go = Make.Obj(name, (Transform) null);
+			go.AddComponent<ScreenManager>().screen = name;
+			return go;
+		}
+
 		public static void StartMenu()
 		{
-			MainCamera();
+			GameObject camera = MainCamera();
 			Music(MenuMusic);
-			GameObject menu = Make.Obj("Menu", (Transform) null);
-			Make.Text(menu, "Title", "", "GameTitle", 0, 250).gameObject.AddComponent<LanguageDiffs>().regions = new string[] { "Japanese" };
+			GameObject menu = Screen("Menu");
+			ScreenResolution resolution = menu.AddComponent<ScreenResolution>();
+			resolution.cam = camera.camera;
+			resolution.objects = new GameObject[] { Make.Sprite(menu, "MenuBackground", 0, 0) };
+			Make.Obj("Vignette", menu).AddComponent<CameraChild>().position = new Vector3(0, 0, 1);
+			menu.AddComponent<PrefabLibInserter>().prefabKeys = new List<string> { "Clouds" };
+			LanguageDiffs titleDiffs = Make.Text(menu, "Title", "", "GameTitle", 0, 250).gameObject.AddComponent<LanguageDiffs>();
+			titleDiffs.regions = new string[] { "Japanese" };
+			titleDiffs.offset = new Vector2(0, -20);
+			titleDiffs.sizeMultipler = 0.9f;
 			ButtonClickEffect effect = menu.AddComponent<ButtonClickEffect>();
 			effect.play = Make.Add<ParticleAnimator>(menu, "PlayEffect");
 			effect.equip = Make.Add<ParticleAnimator>(menu, "EquipEffect");
@@ -109,7 +127,7 @@ namespace Example
 		{
 			MainCamera();
 			Music(MenuMusic);
-			GameObject go = Make.Obj("ChooseItem", (Transform) null);
+			GameObject go = Screen("ChooseItem");
 			ChooseItemManager manager = go.AddComponent<ChooseItemManager>();
 			manager.normalIconSize = 1;
 			manager.largeIconSize = 1.5f;
@@ -147,9 +165,12 @@ namespace Example
 		{
 			MainCamera();
 			Music(MenuMusic);
-			GameObject go = Make.Obj("Store", (Transform) null);
+			GameObject go = Screen("Store");
 			InventoryEquipmentManager store = go.AddComponent<InventoryEquipmentManager>();
 			store.credits = Make.Text(go, "Coins", "0", null, 300, 280);
+			RelativeText coinSymbol = Make.Sprite<RelativeText>(go, "CoinsSymbol");
+			coinSymbol.otherText = store.credits;
+			coinSymbol.characterSize = 0.01f;
 			store.facebookFreeItem = Make.Material("FacebookFreeItem");
 			GameObject list = Make.Obj("List", go);
 			store.scrollList = list.AddComponent<UIScrollList>();
@@ -236,9 +257,12 @@ namespace Example
 		{
 			MainCamera();
 			Music(MenuMusic);
-			GameObject go = Make.Obj("CoinShop", (Transform) null);
+			GameObject go = Screen("CoinShop");
 			ButtonManager shop = go.AddComponent<ButtonManager>();
 			shop.totalCoins = Make.Text(go, "TotalCoins", "0", null, 300, 280);
+			AlignBetweenObjects coin = Make.Sprite<AlignBetweenObjects>(go, "CoinIcon", 0, 280);
+			coin.leftObject = Make.Sprite(go, "ShopSign", -200, 280).transform;
+			coin.rightObject = shop.totalCoins.transform;
 			for (int i = 1; i <= 5; i++)
 			{
 				UIButton pack = Make.Button(go, "BuyCoins" + i, shop, "BuyPack" + i, null, 0, 200 - 80 * i);
@@ -253,7 +277,7 @@ namespace Example
 		{
 			MainCamera();
 			Music(MenuMusic);
-			GameObject go = Make.Obj("MissionsScreen", (Transform) null);
+			GameObject go = Screen("MissionsScreen");
 			MissionsManager missions = go.AddComponent<MissionsManager>();
 			missions.prefab = Make.Prefab(MissionCard(null, "MissionCard").gameObject);
 			missions.scrollList = Make.Add<UIScrollList>(go, "List");
@@ -283,8 +307,10 @@ namespace Example
 			GameObject camera = MainCamera(10);
 			camera.AddComponent<CreditsCamera>().cam = camera.camera;
 			Music(MenuMusic);
-			GameObject go = Make.Obj("CreditsRoll", (Transform) null);
-			go.AddComponent<TextAnimation>().height = 20;
+			GameObject go = Screen("CreditsRoll");
+			TextAnimation roll = go.AddComponent<TextAnimation>();
+			roll.height = 20;
+			roll.speed = 2;
 			Make.Text(go, "CreditsText", "", "CreditsText");
 			Make.SceneButton(Make.Obj("CreditsMenu", (Transform) null), "Back", "StartMenuScene", "Back");
 		}
@@ -293,7 +319,7 @@ namespace Example
 		{
 			MainCamera();
 			Music(MenuMusic);
-			GameObject go = Make.Obj("Results", (Transform) null);
+			GameObject go = Screen("Results");
 			ResultsManager results = go.AddComponent<ResultsManager>();
 			results.meters = Make.Text(go, "Meters", "0", null, 0, 200);
 			results.collected = Make.Text(go, "Crystals", "0", null, 0, 170);

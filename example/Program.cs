@@ -14,6 +14,7 @@ namespace Example
 	///   alert BUTTON   click a button of the native alert on screen
 	///   wait SECONDS   let the game run
 	///   show           print the texts on screen
+	///   inspect NAME   print where an object is and how its text or camera is set
 	///   background     the application goes to the background and comes back
 	/// End of input quits.
 	/// </summary>
@@ -94,6 +95,9 @@ namespace Example
 				case "show":
 					foreach (string text in Show())
 						Console.WriteLine(text);
+					break;
+				case "inspect":
+					Console.WriteLine(Inspect(argument));
 					break;
 				case "background":
 					Engine.ApplicationPause(true);
@@ -187,6 +191,23 @@ namespace Example
 			if (EtceteraAndroid.alertButtons.Length > 0)
 				lines.Add("alert: [" + string.Join("] [", EtceteraAndroid.alertButtons) + "]");
 			return lines;
+		}
+
+		/// <summary>
+		/// Where an object is and how it is drawn: its position and scale, and its text's font and
+		/// size or its camera's size.
+		/// </summary>
+		public static string Inspect(string name)
+		{
+			GameObject go = GameObject.Find(name);
+			if (go == null) return "> no active object " + name;
+			string line = Path(go) + " at " + go.transform.position + " scale " + go.transform.localScale;
+			SpriteText text = go.GetComponent<SpriteText>();
+			if (text != null)
+				line += " font " + text.renderer.sharedMaterial.name + " size " + text.characterSize + " line spacing " + text.lineSpacing;
+			if (go.camera != null)
+				line += " camera size " + go.camera.orthographicSize;
+			return line;
 		}
 
 		/// <summary>

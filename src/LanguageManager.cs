@@ -3,15 +3,15 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The game's texts by key in the language of the region, and the fonts that region uses. Texts
-/// are read from Languages/&lt;region&gt;.txt, one "Key=Text" a line, with English for missing
-/// ones.
+/// The game's texts by key in the language of the region, the device's language unless one is
+/// set, and the fonts that region uses. Texts are read from Languages/&lt;region&gt;.txt, one
+/// "Key=Text" a line, with English for missing ones.
 /// </summary>
 public class LanguageManager : MonoBehaviour
 {
 	const string DEFAULT_REGION = "English";
 
-	public string region = DEFAULT_REGION;
+	public string region;
 	public RegionFont[] fonts;
 
 	static LanguageManager instance;
@@ -31,6 +31,8 @@ public class LanguageManager : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		if (string.IsNullOrEmpty(region))
+			region = Application.systemLanguage.ToString();
 	}
 
 	/// <summary>

@@ -65,12 +65,36 @@ namespace UnityEngine
 		LinuxPlayer = 13
 	}
 
+	public enum SystemLanguage { Chinese, Dutch, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Unknown }
+
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; } = -1;
 		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
 		public static bool isEditor { get { return false; } }
+
+		// The device's language, from the host's user interface culture (LANG).
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+				{
+					case "zh": return SystemLanguage.Chinese;
+					case "nl": return SystemLanguage.Dutch;
+					case "fr": return SystemLanguage.French;
+					case "de": return SystemLanguage.German;
+					case "it": return SystemLanguage.Italian;
+					case "ja": return SystemLanguage.Japanese;
+					case "ko": return SystemLanguage.Korean;
+					case "pt": return SystemLanguage.Portuguese;
+					case "ru": return SystemLanguage.Russian;
+					case "es": return SystemLanguage.Spanish;
+					default: return SystemLanguage.English;
+				}
+			}
+		}
 		public static string persistentDataPath { get { return Engine.PersistentDataPath; } }
 		// The folder the game's data files ship in: the program's own folder.
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
