@@ -68,17 +68,20 @@ namespace Game.Tests
 			Profile.RunTutorial = false;
 			Host.Do("space", "wait 0.5");
 			TribalMask mask = Host.Find<TribalMask>();
+			Assert.Equal(mask.newGlowColor, mask.glowMaterial.color);
+			mask.Desactive();
 			Color original = mask.glowMaterial.color;
+			Assert.NotEqual(mask.newGlowColor, original);
 			GameObject stone = Host.Ahead(Environment.Stuff.PowerUp, 30, 5);
+			mask.Active(1);
+			Assert.Equal(mask.newSize, stone.transform.FindChild("Glow").localScale);
 			Vector3 spot = new Vector3(5000, 0, 0);
 			Assert.False(PlatformController.ShouldSpawn(Environment.Stuff.BlessedStone, spot));
 			Character.Instance.myTransform.position += new Vector3(mask.Interval + 10, 0, 0);
 			Assert.True(PlatformController.ShouldSpawn(Environment.Stuff.BlessedStone, spot));
-			Assert.True(mask.Active(1));
-			Assert.Equal(mask.newSize, stone.transform.FindChild("Glow").localScale);
 			mask.Desactive();
 			Assert.False(PlatformController.ShouldSpawn(Environment.Stuff.BlessedStone, spot));
-			Assert.NotEqual(mask.newGlowColor, mask.glowMaterial.color);
+			Assert.Equal(original, mask.glowMaterial.color);
 		}
 	}
 }
