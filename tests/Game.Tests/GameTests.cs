@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -228,6 +229,22 @@ namespace Game.Tests
 			Camera camera = Camera.main;
 			Host.Wait(1);
 			Assert.True(Mathf.Abs(camera.transform.position.x - character.myTransform.position.x - 8) < 2);
+		}
+
+		[Fact]
+		public void TheSceneryMovesWithTheRun()
+		{
+			Character character = Host.Run();
+			Transform godrays = GameObject.Find("GUICamera/Godrays").transform;
+			Vector3 godraysStart = godrays.position;
+			Host.Wait(2.5f);
+			Material front = GameObject.Find("RunningBackground/Front").renderer.material;
+			Assert.True(front.GetTextureOffset("_MainTex").x < 0);
+			Assert.True(godrays.position.x > godraysStart.x);
+			Assert.Null(GameObject.Find("WarmupCamera"));
+			Assert.NotNull(GameObject.Find("ForestParticles"));
+			Assert.True(Engine.AllObjects().Count(go => go.name == "Leaf(Clone)") >= 24);
+			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]
