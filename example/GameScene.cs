@@ -471,7 +471,7 @@ namespace Example
 			GameObject initial = PlatformObject("InitialPlatform", 60);
 			initial.transform.position = new Vector3(-10, 0, 0);
 			Spot(initial, "Start", 1, 12, 1,
-				Config("Start", 10, 10, 10, 10, Draw(Environment.Stuff.RandomEquip, new Vector2(40, 0.5f)), Draw(Environment.Stuff.Energy, Row(8, 0.5f, 5))));
+				Config("Start", 10, 10, 10, 10, Draw(Environment.Stuff.RandomEquip, new Vector2(40, 0.5f)), Draw(Environment.Stuff.Energy, Row(20, 0.5f, 5))));
 			Platform initialPlatform = Ends(initial.AddComponent<Platform>());
 			initial.AddComponent<InitialPlatform>().platform = initialPlatform;
 			TutorialPlatform tutorial = initial.AddComponent<TutorialPlatform>();

@@ -154,8 +154,7 @@ namespace Example
 
 		static void Missions(GameObject go)
 		{
-			MissionManager manager = go.AddComponent<MissionManager>();
-			manager.enabled = false;
+			go.AddComponent<MissionManager>();
 			foreach (object[] family in families)
 				for (int level = 1; level <= 5; level++)
 				{

@@ -184,7 +184,7 @@ namespace Example
 			UIBtnLoadScene getCoins = Make.SceneButton(go, "GetCoins", "CoinsScene", "Get coins");
 
 			GameObject popupObject = Make.Obj("Popup", go, 0, 0, -1);
-			BuyItemManager buy = popupObject.AddComponent<BuyItemManager>();
+			BuyItemManager buy = go.AddComponent<BuyItemManager>();
 			Popup popup = popupObject.AddComponent<Popup>();
 			store.popup = popup;
 			popup.scrollList = store.scrollList;

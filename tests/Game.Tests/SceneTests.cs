@@ -19,10 +19,7 @@ namespace Game.Tests
 		[InlineData("ResultsScene", typeof(ResultsManager))]
 		public void EachSceneLoadsWithItsComponentsAndRunsWithoutErrors(string scene, Type component)
 		{
-			// The results follow a run, whose missions they show.
-			Host.Launch(scene == "ResultsScene" ? "GameScene" : scene);
-			if (scene == "ResultsScene")
-				Engine.LoadScene(scene);
+			Host.Launch(scene);
 			Host.Wait(1);
 			Assert.Equal(scene, Application.loadedLevelName);
 			Assert.NotNull(UnityEngine.Object.FindObjectOfType(component));
