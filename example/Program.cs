@@ -15,6 +15,7 @@ namespace Example
 	///   wait SECONDS   let the game run
 	///   show           print the texts on screen
 	///   inspect NAME   print where an object is and how its text or camera is set
+	///   look           print what lies ahead of the character in a run
 	///   background     the application goes to the background and comes back
 	/// End of input quits.
 	/// </summary>
@@ -95,6 +96,10 @@ namespace Example
 				case "show":
 					foreach (string text in Show())
 						Console.WriteLine(text);
+					break;
+				case "look":
+					foreach (string seen in Look())
+						Console.WriteLine(seen);
 					break;
 				case "inspect":
 					Console.WriteLine(Inspect(argument));
@@ -190,6 +195,36 @@ namespace Example
 				lines.Add("gui " + drawn);
 			if (EtceteraAndroid.alertButtons.Length > 0)
 				lines.Add("alert: [" + string.Join("] [", EtceteraAndroid.alertButtons) + "]");
+			return lines;
+		}
+
+		/// <summary>
+		/// What the run's camera shows: the character, the ground ahead and what lies on it, each as
+		/// its offset from the character (x, y) and what it is.
+		/// </summary>
+		public static List<string> Look()
+		{
+			List<string> lines = new List<string>();
+			Character character = Character.Instance;
+			if (!character)
+			{
+				lines.Add("> no run");
+				return lines;
+			}
+			Vector3 at = character.myTransform.position;
+			lines.Add(string.Format(CultureInfo.InvariantCulture, "character {0:F1},{1:F1} {2}", at.x, at.y, character.mode));
+			foreach (GameObject go in Engine.AllObjects())
+			{
+				if (!go.active) continue;
+				Environment piece = go.GetComponent<Environment>();
+				Vector3 offset = (piece != null ? piece.WorldBegin() : go.transform.position) - at;
+				if ((piece != null ? piece.WorldEnd().x - at.x : offset.x) < -2 || offset.x > 40) continue;
+				string what = piece != null ? string.Format(CultureInfo.InvariantCulture, "{0} to {1:0.0}", piece is Trunk ? "trunk" : "ground", piece.WorldEnd().x - at.x)
+					: go.GetComponent<Enemy>() != null && go.GetComponent<Enemy>().alive ? "enemy"
+					: go.GetComponent<Pickup>() != null ? go.GetComponent<Pickup>().type.ToString() : null;
+				if (what != null)
+					lines.Add(string.Format(CultureInfo.InvariantCulture, "{0,6:0.0} {1,5:0.0}  {2}", offset.x, offset.y + 0f, what));
+			}
 			return lines;
 		}
 
