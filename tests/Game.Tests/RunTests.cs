@@ -100,6 +100,7 @@ namespace Game.Tests
 			Host.Do("space");
 			Host.Wait(0.2f);
 			Assert.Equal(Character.Mode.Flying, character.mode);
+			Assert.Equal(TrunkController.SpawnBounds.center.y + 0.5f, Camera.main.transform.position.y, 3);
 			Assert.True(Host.Until(() => character.mode == Character.Mode.Running, 8));
 			Assert.True(Host.Find<PlatformController>().enabled);
 			Assert.False(Host.Find<TrunkController>().enabled);
