@@ -73,8 +73,8 @@ namespace Game.Tests
 			Host.Wait(0.1f);
 			Assert.Equal(90, Host.Find<UIScrollList>().Count);
 			var lines = Example.Program.Show();
-			Assert.Equal(90, lines.Count(line => line.EndsWith("/Title: Neutralizator 2") || line.Contains("/Title: ")));
-			Assert.Single(lines.Where(line => line.EndsWith("Check: [x]")));
+			Assert.Equal(90, lines.Count(line => line.Contains("MissionCard(Clone)/Title: ")));
+			Assert.Single(lines, line => line.EndsWith("Check: [x]"));
 			Assert.Contains(lines, line => line.EndsWith("Description: Neutralize 5 enemies with Nature's Essence"));
 		}
 	}
