@@ -12,7 +12,6 @@ namespace Example
 	{
 		static AudioClip gameMusic;
 		static Material glow;
-		static TutorialPlatform tutorialPlatform;
 
 		public static void Build()
 		{
@@ -54,7 +53,7 @@ namespace Example
 			game.platformScenery = new GameManager.Scenery { controller = platforms, background = runningBackground };
 			game.trunkScenery = new GameManager.Scenery { controller = trunks, background = flyingBackground };
 
-			Gui(guiCamera, hud, character);
+			Gui(guiCamera, hud, character, platforms.initialPlatform.GetComponent<TutorialPlatform>(), prefabs);
 			Cameras(character, flyingBackground, prefabs);
 			Ambience(prefabs);
 		}
@@ -93,7 +92,7 @@ namespace Example
 			return hud;
 		}
 
-		static void Gui(GameObject guiCamera, HUD hud, Character character)
+		static void Gui(GameObject guiCamera, HUD hud, Character character, TutorialPlatform tutorialPlatform, Prefabs prefabs)
 		{
 			UIButton move = hud.moveButton.GetComponent<UIButton>();
 			UIButton attack = hud.attackButton.GetComponent<UIButton>();
@@ -174,7 +173,7 @@ namespace Example
 			Godrays(guiCamera, character);
 
 			tutorial.tutorialPlatform = tutorialPlatform;
-			TutorialSteps(tutorialPlatform, move.transform, attack.transform);
+			TutorialSteps(tutorialPlatform, prefabs, move.transform, attack.transform);
 		}
 
 		static void Consumables(GameObject guiCamera)
@@ -235,7 +234,7 @@ namespace Example
 		/// The tutorial's steps on the first platform: jump, attack an enemy, then fly after the
 		/// blessed stone.
 		/// </summary>
-		static void TutorialSteps(TutorialPlatform platform, Transform move, Transform attack)
+		static void TutorialSteps(TutorialPlatform platform, Prefabs prefabs, Transform move, Transform attack)
 		{
 			GameObject root = platform.root;
 			JumpTutorialTrigger jump = Trigger<JumpTutorialTrigger>(root, "JumpStep", 20, "TutorialJump");
@@ -245,7 +244,7 @@ namespace Example
 			Make.Box(jumps.gameObject, Vector3.zero, new Vector3(1, 6, 4), true);
 			AttackTutorialTrigger attackStep = Trigger<AttackTutorialTrigger>(root, "AttackStep", 32, "TutorialAttack");
 			attackStep.highlightPosition = attack;
-			GameObject enemy = (GameObject) Object.Instantiate(PrefabsInUse.enemy, new Vector3(25, 0, 0), Quaternion.identity);
+			GameObject enemy = (GameObject) Object.Instantiate(prefabs.enemy, new Vector3(25, 0, 0), Quaternion.identity);
 			enemy.transform.parent = root.transform;
 			GameObject free = Make.Obj("FreeAll", root, 44, 1);
 			Make.Box(free, Vector3.zero, new Vector3(1, 6, 4), true);
@@ -254,7 +253,7 @@ namespace Example
 			changer.onAttackBlocked = false;
 			FlapsTutorialTrigger flaps = Trigger<FlapsTutorialTrigger>(root, "FlapsStep", 48, "TutorialFlaps");
 			flaps.highlightPosition = move;
-			GameObject stone = (GameObject) Object.Instantiate(PrefabsInUse.blessedStone, new Vector3(44, 1.5f, 0), Quaternion.identity);
+			GameObject stone = (GameObject) Object.Instantiate(prefabs.blessedStone, new Vector3(44, 1.5f, 0), Quaternion.identity);
 			stone.transform.parent = root.transform;
 			root.SetActiveRecursively(false);
 		}
@@ -412,8 +411,6 @@ namespace Example
 				plaque.AddComponent<SpriteText>().Text = "Best run";
 				recordPlaque = Make.Prefab(plaque);
 				leaf = Make.Prefab(Make.Sprite(null, "Leaf"));
-				PrefabsInUse.enemy = enemy;
-				PrefabsInUse.blessedStone = blessedStone;
 			}
 
 			static GameObject Pickup<T>(string name, Environment.Stuff type) where T : Pickup
@@ -437,14 +434,6 @@ namespace Example
 				hit.AddComponent<CharacterHit>();
 				return Make.Prefab(go);
 			}
-		}
-
-		/// <summary>
-		/// The prefabs the tutorial places by hand.
-		/// </summary>
-		static class PrefabsInUse
-		{
-			public static GameObject enemy, blessedStone;
 		}
 
 		static PlatformController Platforms(Prefabs prefabs)
@@ -479,7 +468,6 @@ namespace Example
 			tutorial.root = Make.Obj("TutorialRoot", initial);
 			tutorial.enabled = false;
 			controller.initialPlatform = initialPlatform;
-			tutorialPlatform = tutorial;
 
 			controller.selectors = new List<PlatformSelector>
 			{

@@ -110,9 +110,7 @@ namespace Example
 
 		public static T Sprite<T>(GameObject parent, string name, float x = 0, float y = 0) where T : Component
 		{
-			GameObject go = Obj(name, parent, x, y);
-			go.AddComponent<MeshRenderer>().sharedMaterial = Material(name);
-			return go.AddComponent<T>();
+			return Sprite(parent, name, x, y).AddComponent<T>();
 		}
 
 		public static GameObject Sprite(GameObject parent, string name, float x = 0, float y = 0)
