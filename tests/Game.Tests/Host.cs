@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -57,6 +58,47 @@ namespace Game.Tests
 		{
 			Vector3 position = Character.Instance.myTransform.position + new Vector3(distance, height, 0);
 			return Spawner.Spawn(PlatformController.GetStuff(stuff), position, Quaternion.identity);
+		}
+
+		/// <summary>
+		/// Plays the run for seconds, frame by frame, as a player would: jumps at the end of the
+		/// ground, jumps again when falling short of the next, and attacks each enemy once it is 1
+		/// to 4 ahead. Gives back the enemies attacked.
+		/// </summary>
+		public static List<Enemy> Play(float seconds)
+		{
+			List<Enemy> attacked = new List<Enemy>();
+			Character character = Character.Instance;
+			bool doubled = true;
+			float lastY = 0;
+			for (float t = 0; t < seconds && character.mode != Character.Mode.Dead; t += Program.FrameTime)
+			{
+				Vector3 at = character.myTransform.position;
+				if (character.mode == Character.Mode.Running)
+				{
+					bool grounded = character.GetComponent<CharacterController>().isGrounded;
+					Enemy enemy = UnityEngine.Object.FindObjectsOfType(typeof(Enemy)).Cast<Enemy>().FirstOrDefault(e => e.alive && !attacked.Contains(e)
+						&& e.transform.position.x - at.x >= 1 && e.transform.position.x - at.x <= 4 && Mathf.Abs(e.transform.position.y - at.y) < 2);
+					if (enemy != null)
+					{
+						attacked.Add(enemy);
+						Engine.PressKey("right");
+					}
+					else if (grounded && PlatformController.CurrentPlatform.WorldEnd().x - at.x < 1)
+					{
+						Engine.PressKey("space");
+						doubled = false;
+					}
+					else if (!grounded && !doubled && at.y < lastY && PlatformController.CurrentPlatform.WorldBegin().x > at.x + 1)
+					{
+						Engine.PressKey("space");
+						doubled = true;
+					}
+				}
+				lastY = at.y;
+				Engine.Frame(Program.FrameTime);
+			}
+			return attacked;
 		}
 
 		public static void Wait(float seconds)

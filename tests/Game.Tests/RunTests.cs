@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -71,6 +72,11 @@ namespace Game.Tests
 			Assert.True(enemy.Neutralized);
 			Assert.Equal(Character.Skill.None, skill);
 			Assert.Equal(2, LifeManager.Instance.lives);
+
+			// The enemies met after it die to the next attack in reach.
+			List<Enemy> met = Host.Play(80);
+			Assert.True(met.Count >= 2);
+			Assert.All(met, e => Assert.True(e.Neutralized));
 		}
 
 		[Fact]
@@ -89,7 +95,7 @@ namespace Game.Tests
 		public void ABlessedStoneTurnsTheCharacterIntoTheFlyingFormAndFallingBelowTheBandBringsItBack()
 		{
 			Character character = Host.Run();
-			Host.Wait(0.5f);
+			Host.Play(18);
 			Host.Ahead(Environment.Stuff.BlessedStone, 0, 1);
 			Host.Wait(0.2f);
 			Assert.Equal(Character.Mode.Transforming, character.mode);
@@ -104,6 +110,9 @@ namespace Game.Tests
 			Assert.True(Host.Until(() => character.mode == Character.Mode.Running, 8));
 			Assert.True(Host.Find<PlatformController>().enabled);
 			Assert.False(Host.Find<TrunkController>().enabled);
+			// The ground ahead stays after the flight.
+			Host.Play(15);
+			Assert.Equal(Character.Mode.Running, character.mode);
 			Assert.Empty(Engine.Exceptions);
 		}
 
