@@ -611,7 +611,7 @@ namespace Example
 
 		/// <summary>
 		/// A trunk with one spot per quarter turn; the markers of each are placed so that, turned,
-		/// they lie on the character's plane.
+		/// they lie on the character's plane (z 0; the trunks stand at z 5).
 		/// </summary>
 		static Trunk Trunk(string name)
 		{
@@ -627,7 +627,7 @@ namespace Example
 				Transform spot = go.transform.Find(angle.ToString());
 				foreach (Transform marker in spot.GetComponentsInChildren<Transform>())
 					if (marker.name == "Marker")
-						marker.localPosition = back * marker.localPosition;
+						marker.localPosition = back * (marker.localPosition - new Vector3(0, 0, 5));
 			}
 			Trunk trunk = Ends(go.AddComponent<Trunk>());
 			Make.Prefab(go);

@@ -10,7 +10,7 @@ namespace Example
 	/// that live across scenes once, loads the first scene, then runs frames of 1/30 s and feeds the
 	/// input read from standard input, one command a line:
 	///   a key name (space, up, right, escape, enter, f1...)  pressed in the next frame
-	///   tap NAME       press and release the control of that name, path or text, in the next frame
+	///   tap NAME       press the control of that name, path or text in the next frame, release it in the one after
 	///   alert BUTTON   click a button of the native alert on screen
 	///   wait SECONDS   let the game run
 	///   show           print the texts on screen
@@ -134,7 +134,8 @@ namespace Example
 
 		/// <summary>
 		/// Taps the first control that can be tapped whose object name or path is name, or else
-		/// whose text is name.
+		/// whose text is name: a finger presses it in one frame and lifts in the next, which the
+		/// caller runs.
 		/// </summary>
 		public static bool Tap(string name)
 		{
@@ -150,7 +151,9 @@ namespace Example
 				return false;
 			}
 			Console.WriteLine("> tap " + Path(found.gameObject));
-			Engine.During(() => found.Tap());
+			Engine.During(() => found.Press());
+			Engine.Frame(FrameTime);
+			Engine.During(() => found.Lift());
 			return true;
 		}
 

@@ -23,7 +23,9 @@ public class VisualHit : MonoBehaviour {
 	/// subtracts only this hit's tint.
 	/// </summary>
 	void OnEnable () {
-		characterMaterial = Character.Instance.meshs.running.GetComponentInChildren<Renderer>().material;
+		// The tint goes on the form that is shown.
+		GameObject form = Character.Instance.meshs.running.active ? Character.Instance.meshs.running : Character.Instance.meshs.flying;
+		characterMaterial = form.GetComponentInChildren<Renderer>().material;
 		Color currentColor = characterMaterial.GetColor (colorNameInShader);
 		// Example: colour (1,0,0) over current (0.2,0.2,0.2) gives added (0.8,-0.2,-0.2).
 		addedColor = color - currentColor;

@@ -72,7 +72,15 @@ public abstract class AutoSpriteControlBase : SpriteRoot
 	/// </summary>
 	public bool Tap()
 	{
-		return Press() && Send(POINTER_INFO.INPUT_EVENT.TAP);
+		return Press() && Lift();
+	}
+
+	/// <summary>
+	/// The finger that pressed the control lifts on it, which EZ GUI reports as a tap.
+	/// </summary>
+	public bool Lift()
+	{
+		return Send(POINTER_INFO.INPUT_EVENT.TAP);
 	}
 
 	bool Send(POINTER_INFO.INPUT_EVENT evt)

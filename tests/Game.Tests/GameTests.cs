@@ -101,10 +101,12 @@ namespace Game.Tests
 
 			GameManager.BlessedStonePicked();
 			Assert.True(Host.Until(() => character.mode == Character.Mode.Flying, 3));
-			GameObject enemy = Spawner.Spawn(TrunkController.GetStuff(Environment.Stuff.Enemy), character.myTransform.position, Quaternion.identity);
+			Host.Wait(0.3f);
+			Host.FlyTo<Enemy>();
 			Host.Wait(0.1f);
 			Assert.Equal(Character.Mode.Transforming, character.mode);
 			Assert.Equal(2, LifeManager.Instance.lives);
+			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]

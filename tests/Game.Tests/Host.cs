@@ -61,6 +61,19 @@ namespace Game.Tests
 		}
 
 		/// <summary>
+		/// Brings the flier, on its plane, to 1 before the nearest T that stands on a trunk ahead.
+		/// </summary>
+		public static T FlyTo<T>() where T : Component
+		{
+			Transform flier = Character.Instance.myTransform;
+			T found = UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>()
+				.Where(c => c.transform.parent != null && c.transform.parent.GetComponent<Trunk>() != null && c.transform.position.x > flier.position.x + 1)
+				.OrderBy(c => c.transform.position.x).First();
+			flier.position = new Vector3(found.transform.position.x - 1, found.transform.position.y, 0);
+			return found;
+		}
+
+		/// <summary>
 		/// Plays the run for seconds, frame by frame, as a player would: jumps at the end of the
 		/// ground, jumps again when falling short of the next, and attacks each enemy once it is 1
 		/// to 4 ahead. Gives back the enemies attacked.

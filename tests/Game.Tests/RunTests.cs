@@ -95,7 +95,7 @@ namespace Game.Tests
 		public void ABlessedStoneTurnsTheCharacterIntoTheFlyingFormAndFallingBelowTheBandBringsItBack()
 		{
 			Character character = Host.Run();
-			Host.Play(18);
+			Host.Play(15);
 			Host.Ahead(Environment.Stuff.BlessedStone, 0, 1);
 			Host.Wait(0.2f);
 			Assert.Equal(Character.Mode.Transforming, character.mode);
@@ -103,10 +103,21 @@ namespace Game.Tests
 			Assert.Equal(Character.Mode.Flying, character.mode);
 			Assert.True(Host.Find<TrunkController>().enabled);
 			Assert.False(Host.Find<PlatformController>().enabled);
-			Host.Do("space");
-			Host.Wait(0.2f);
+			// Each tap of the jump button flaps: the flier rises.
+			for (int i = 0; i < 5; i++)
+			{
+				float y = character.myTransform.position.y;
+				Host.Do("tap MoveButton", "wait 0.1");
+				Assert.True(character.myTransform.position.y > y);
+				Host.Wait(0.4f);
+			}
 			Assert.Equal(Character.Mode.Flying, character.mode);
 			Assert.Equal(TrunkController.SpawnBounds.center.y + 0.5f, Camera.main.transform.position.y, 3);
+			// What the trunks carry lies on the flier's plane: crossing a crystal scores.
+			string score = Host.Text("GUICamera/HUD/Score");
+			Host.FlyTo<Pickup>();
+			Host.Wait(0.3f);
+			Assert.True(int.Parse(Host.Text("GUICamera/HUD/Score")) > int.Parse(score));
 			Assert.True(Host.Until(() => character.mode == Character.Mode.Running, 8));
 			Assert.True(Host.Find<PlatformController>().enabled);
 			Assert.False(Host.Find<TrunkController>().enabled);
