@@ -49,6 +49,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FiftyCrystalsInARunCompleteEnergized1()
+		{
+			Host.Run();
+			Host.Wait(0.5f);
+			for (int i = 0; i < 50; i++)
+				Host.Ahead(Environment.Stuff.Energy, 2 + i * 0.5f, 1);
+			Assert.True(Host.Until(() => Mission("Energized1").Completed, 5));
+			Assert.True(GameResult.Score >= 50);
+			Assert.False(Mission("DoubleJumper1").Completed);
+		}
+
+		[Fact]
 		public void CompletedMissionsSurviveARestartAndTheActiveListMovesPastThem()
 		{
 			RunWithThreeKills();
