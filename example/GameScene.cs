@@ -86,7 +86,8 @@ namespace Example
 				life.gameObject.AddComponent<Life>();
 			}
 			hud.continueFairy = Make.Button<UIStateToggleBtn>(go, "ContinueFairy", null, null, "", 200, 280);
-			hud.continueFairy.stateLabels = new string[] { "fairy", "" };
+			hud.continueFairy.stateLabels = new string[] { "fairy", "-" };
+			hud.continueFairy.SetToggleState(1);
 			hud.equipIcon = Make.Sprite<SimpleSprite>(go, "EquipIcon", 150, 280);
 			hud.hideButtonsOnPC = new Transform[] { hud.moveButton.transform, hud.attackButton.transform };
 			return hud;
@@ -226,6 +227,9 @@ namespace Example
 		static void Godrays(GameObject guiCamera, Character character)
 		{
 			Godrays godrays = Make.Sprite<Godrays>(guiCamera, "Godrays", -200, 100);
+			// Turned half round, so that their right, along which they move, runs leftwards on the
+			// screen.
+			godrays.transform.rotation = Quaternion.Euler(0, 180, 0);
 			godrays.finalPosition = 400;
 			character.GetComponent<Transforming>().godRays = godrays;
 		}

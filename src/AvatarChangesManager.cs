@@ -195,5 +195,6 @@ public class AvatarChangesManager : MonoBehaviour
 		{
 			LifeManager.Instance.hasContinue = true;
 		}
+		HUD.Instance.OnContinueFairyUpdate(LifeManager.Instance.hasContinue);
 	}
 }

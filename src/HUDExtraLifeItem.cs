@@ -14,12 +14,11 @@ public class HUDExtraLifeItem : HUDConsumableItem {
 		Move ();
 		
 		//block use if use
-		if (itemData != null && itemData.count == 0)
+		if (itemData == null || itemData.count == 0)
 		{
 			return;
 		}
 		
-		// F1 goes through ConsumeItem, unlike the boost keys, which call ItemEffect directly.
 		if (Input.GetKeyDown (KeyCode.F1))
 		{
 			ConsumeItem ();

@@ -12,7 +12,7 @@ public class HUDStartingBoostItem : HUDConsumableItem
 		Move ();
 		
 		//block use
-		if (itemData != null && itemData.count == 0)
+		if (itemData == null || itemData.count == 0)
 		{
 			return;
 		}
@@ -20,13 +20,13 @@ public class HUDStartingBoostItem : HUDConsumableItem
 		// level has no shortcut key.
 		if (startingBoostLevel == 1 && Input.GetKeyDown (KeyCode.F2))
 		{
-			ItemEffect();
+			ConsumeItem();
 		} else if (startingBoostLevel == 2 && Input.GetKeyDown (KeyCode.F3))
 		{
-			ItemEffect();
+			ConsumeItem();
 		} else if (startingBoostLevel == 3 && Input.GetKeyDown (KeyCode.F4))
 		{
-			ItemEffect();
+			ConsumeItem();
 		}
 	}
 	public override void ItemEffect()

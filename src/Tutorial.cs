@@ -54,6 +54,8 @@ public class Tutorial : MonoBehaviour {
 		// Deactivating the whole object means Disable runs only once per scene load.
 		Instance.gameObject.SetActiveRecursively(false);
 		Instance.running = false;
+		// The last step has cleared the flag; the pause popup's toggle shows it.
+		Instance.button.SetToggleState(Profile.RunTutorial ? "On" : "Off");
 	}
 	
 	protected void ChangeObjectsState(bool active) {

@@ -92,12 +92,21 @@ public abstract class AutoSpriteControlBase : SpriteRoot
 		return true;
 	}
 
+	/// <summary>
+	/// The input delegates first, then what the event does to the control itself, then the method
+	/// to invoke.
+	/// </summary>
 	protected virtual void OnInput(ref POINTER_INFO ptr)
 	{
 		if (inputDelegate != null)
 			inputDelegate(ref ptr);
+		Handle(ptr);
 		if (ptr.evt == whenToInvoke && scriptWithMethodToInvoke != null && methodToInvoke != "")
 			scriptWithMethodToInvoke.Invoke(methodToInvoke, delay);
+	}
+
+	protected virtual void Handle(POINTER_INFO ptr)
+	{
 	}
 
 	protected void ShowLabel(string[] labels, int index)
@@ -181,10 +190,9 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 		controlIsEnabled = false;
 	}
 
-	protected override void OnInput(ref POINTER_INFO ptr)
+	protected override void Handle(POINTER_INFO ptr)
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 			SetState((state + 1) % states.Length);
-		base.OnInput(ref ptr);
 	}
 }

@@ -152,6 +152,18 @@ namespace Game.Tests
 			Host.Wait(0.1f);
 			Assert.Equal(1, InventoryDispatcher.ConsumableByType(ItemData.ItemGroup.ExtraLife).count);
 			Assert.Equal(0, InventoryDispatcher.ConsumableByType(ItemData.ItemGroup.Boost1).count);
+
+			// A key uses its item as the item's button does, and does nothing when none is owned.
+			Host.Launch("GameScene");
+			Profile.RunTutorial = false;
+			Own(ItemData.ItemGroup.Boost2, 1);
+			Host.Do("space", "wait 0.5", "f1", "f2");
+			Assert.Equal(3, LifeManager.Instance.lives);
+			Assert.Equal(Character.Mode.Running, Character.Instance.mode);
+			Host.Do("f3");
+			Assert.Equal(Character.Mode.StartingBoost, Character.Instance.mode);
+			Assert.Equal(0, InventoryDispatcher.ConsumableByType(ItemData.ItemGroup.Boost2).count);
+			Assert.Empty(Engine.Exceptions);
 		}
 
 		[Fact]
@@ -162,6 +174,7 @@ namespace Game.Tests
 			Own(ItemData.ItemGroup.Fairy, 2);
 			Host.Do("space");
 			Character character = Character.Instance;
+			Assert.Equal("fairy", Host.Text("GUICamera/HUD/ContinueFairy/Label"));
 			Assert.True(Host.Until(() => Host.Shows("Use a fairy to continue?"), 15));
 			Assert.True(GameManager.isPaused());
 			// Keypad Enter belongs to the pause popup only: the offer stays.
@@ -172,6 +185,7 @@ namespace Game.Tests
 			Assert.Equal(3, LifeManager.Instance.lives);
 			Assert.True(AvatarChangesManager.NaturesEssenceEnabled());
 			Assert.Equal(1, InventoryDispatcher.ConsumableByType(ItemData.ItemGroup.Fairy).count);
+			Assert.Equal("-", Host.Text("GUICamera/HUD/ContinueFairy/Label"));
 			Assert.True(Host.Until(() => character.mode == Character.Mode.Dead, 20));
 			Assert.True(Host.Until(() => Application.loadedLevelName == "ResultsScene", 5));
 		}
@@ -242,7 +256,10 @@ namespace Game.Tests
 			Host.Wait(2.5f);
 			Material front = GameObject.Find("RunningBackground/Front").renderer.material;
 			Assert.True(front.GetTextureOffset("_MainTex").x < 0);
-			Assert.True(godrays.position.x > godraysStart.x);
+			// The godrays cross the screen leftwards and, past its left edge, come back.
+			Assert.True(godrays.position.x < godraysStart.x);
+			float left = godrays.position.x;
+			Assert.True(Host.Until(() => godrays.position.x > left, 10));
 			Assert.Null(GameObject.Find("WarmupCamera"));
 			Assert.NotNull(GameObject.Find("ForestParticles"));
 			Assert.True(Engine.AllObjects().Count(go => go.name == "Leaf(Clone)") >= 24);
@@ -268,6 +285,18 @@ namespace Game.Tests
 			Assert.False(Profile.RunTutorial);
 			Assert.True(Host.Until(() => !Tutorial.Running, 3));
 			Assert.Equal(3, LifeManager.Instance.lives);
+
+			// The pause popup's toggle shows the tutorial done; turned back on, it stays on through
+			// the next flight.
+			Assert.True(Host.Until(() => Character.Instance.mode == Character.Mode.Running, 10));
+			Host.Do("escape");
+			Assert.True(Host.Shows("TutorialToggle/Label: Tutorial: off"));
+			Host.Do("tap TutorialToggle", "tap Resume");
+			Assert.True(Profile.RunTutorial);
+			GameManager.BlessedStonePicked();
+			Assert.True(Host.Until(() => Character.Instance.mode == Character.Mode.Flying, 3));
+			Assert.True(Host.Until(() => Character.Instance.mode == Character.Mode.Running, 10));
+			Assert.True(Profile.RunTutorial);
 		}
 	}
 }

@@ -74,11 +74,13 @@ namespace Game.Tests
 			Host.Do("tap Amulet I", "tap BuyButton", "wait 0.1", "tap Glove I", "tap BuyButton", "wait 0.1");
 			Assert.True(Equipment(ItemData.ItemGroup.Glove, 1).equipped);
 			Assert.False(Equipment(ItemData.ItemGroup.Amulet, 1).equipped);
-			GameObject amuletRow = Engine.AllObjects().First(go => go.name == "EquipRow(Clone)" && go.GetComponent<Equipment>().itemData.group == ItemData.ItemGroup.Amulet);
+			GameObject[] rows = Engine.AllObjects().Where(go => go.name == "EquipRow(Clone)").ToArray();
+			GameObject amuletRow = rows.First(go => go.GetComponent<Equipment>().itemData.group == ItemData.ItemGroup.Amulet);
 			Assert.True(amuletRow.GetComponentInChildren<UIStateToggleBtn>().Tap());
 			Host.Wait(0.1f);
 			Assert.True(Equipment(ItemData.ItemGroup.Amulet, 1).equipped);
 			Assert.False(Equipment(ItemData.ItemGroup.Glove, 1).equipped);
+			Assert.Equal(new[] { "Unequip", "Equip" }, rows.Select(row => row.transform.FindChild("Button/Label").GetComponent<SpriteText>().Text));
 			Engine.Quit();
 
 			Host.Launch("GameScene", Host.Data);
