@@ -10,7 +10,8 @@ namespace Example
 	/// that live across scenes once, loads the first scene, then runs frames of 1/30 s and feeds the
 	/// input read from standard input, one command a line:
 	///   a key name (space, up, right, escape, enter, f1...)  pressed in the next frame
-	///   tap NAME       press the control of that name, path or text in the next frame, release it in the one after
+	///   tap NAME       press the control of that name, path or text in the next frame, release it
+	///                  in the one after
 	///   alert BUTTON   click a button of the native alert on screen
 	///   wait SECONDS   let the game run
 	///   show           print the texts on screen
