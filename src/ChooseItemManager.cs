@@ -201,7 +201,7 @@ public class ChooseItemManager : MonoBehaviour {
 			{
 				curEquip.equipped = false;
 			}
-			// This path changes the flag without calling Profile.Save.
+			Profile.Save();
 			SwapEquipments(emptyEquip);
 			return;
 		}

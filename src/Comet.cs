@@ -10,7 +10,6 @@ public class Comet : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Uses a literal 3000 degrees per second, so the rotateSpeed field has no effect here.
-		cometHead.Rotate(Vector3.up * Time.deltaTime * 3000.0f);
+		cometHead.Rotate(Vector3.up * Time.deltaTime * rotateSpeed);
 	}
 }

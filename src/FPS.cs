@@ -29,8 +29,9 @@ public class FPS : MonoBehaviour
     private void Update()
     {
         timeleft -= Time.deltaTime;
-        // Adds each frame's rate scaled by timeScale, so a paused game reads 0 FPS.
-        accum += Time.timeScale/Time.deltaTime;
+        // Adds each frame's rate scaled by timeScale, so a paused game, whose deltaTime is 0, reads
+        // 0 FPS.
+        accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
         ++frames;
 
         // Interval ended - update GUI text and start new interval

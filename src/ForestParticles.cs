@@ -197,9 +197,8 @@ public class ForestParticles : MonoBehaviour {
 		int currentEmit = 0; // quantidade de particular que emitiu
 		for(int i = 0; i < totalParticles; i ++)
 		{
-			// The check happens before emitting, so up to maxEmit + 1 particles come out; with
-			// maxEmit 2, three emit.
-			if(currentEmit > maxEmit)break;
+			// The check happens before emitting, so at most maxEmit particles come out.
+			if(currentEmit >= maxEmit)break;
 			
 			// se esta particula estiver morta, sera utilizada.
 			if(instParticles[i].isDead)

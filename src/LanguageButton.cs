@@ -80,10 +80,10 @@ public class LanguageButton : LanguageText
 			float reduceSize = (buttonWidth / width);
 			spriteText.transform.localScale = new Vector3( reduceSize, reduceSize, reduceSize );
 		}
-		if( height > buttonHeight )
+		// When both dimensions overflow, the smaller factor is kept.
+		if( height > buttonHeight && buttonHeight / height < buttonWidth / width )
 		{
 			float reduceSize = (buttonHeight / height);
-			// When both dimensions overflow, the height factor overwrites the width one.
 			spriteText.transform.localScale = new Vector3( reduceSize, reduceSize, reduceSize );
 		}
 	}

@@ -96,6 +96,8 @@ public class MissionDialog : MonoBehaviour
 	
 	void OnDisable()
 	{
+		// A banner still on screen clears the wait itself when it has gone back up.
+		if (!showing)
 			GameManager.WaitMissionDialog(false);
 	}
 	

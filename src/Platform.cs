@@ -127,8 +127,10 @@ public class Platform : Environment
 			if ( !spot.ShouldSpawn () )
 				continue;
 
-			// PickConfig can return null, in which case reading Draws throws.
+			// PickConfig can return null; such a spot is skipped.
 			var config = spot.PickConfig (LevelManager.CurrentLevel.mode);
+			if ( config == null )
+				continue;
 
 			foreach ( var element in config.Draws ) {
 				Create (element.type, element.Positions);
@@ -167,6 +169,8 @@ public class Platform : Environment
 			return;
 
 		var config = specialSpot.PickConfig(LevelManager.CurrentLevel.mode);
+		if (config == null)
+			return;
 
 		foreach (var element in config.Draws)
 		{

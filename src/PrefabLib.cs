@@ -46,7 +46,10 @@ public class PrefabLib : MonoBehaviour
 	
 	public static GameObject Get(string key)
 	{
-		if(Instance == null) return null;
-		return Instance.library[key];
+		// A missing library or key gives null.
+		if(Instance == null || Instance.library == null) return null;
+		GameObject prefab;
+		Instance.library.TryGetValue(key, out prefab);
+		return prefab;
 	}
 }

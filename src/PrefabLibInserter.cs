@@ -36,6 +36,7 @@ public class PrefabLibInserter : MonoBehaviour
 			if(string.IsNullOrEmpty(key)) continue; 
 			
 			GameObject prefab = PrefabLib.Get(key);
+			if(prefab == null) continue;
 			GameObject gobject = (GameObject) GameObject.Instantiate(prefab);  
 		}
 	}

@@ -50,11 +50,11 @@ public class Profile : MonoBehaviour
 			if (_data==null)
 			{
 				_data = Load();
-				// When loading fails this returns null, and every property then throws on access.
+				// When loading fails the game goes on with fresh data, which the next Save writes.
 				if (_data == null) 
 				{
 					Debug.LogError("[Profile] data -- Error -- null reference of _data...");
-					return null;
+					ResetData();
 				}
 				
 				int i = 0;
@@ -581,8 +581,8 @@ public class Profile : MonoBehaviour
 			string file = GetSaveFileFullPath();
 			Debug.Log("[Profile:Save] path to save : " + file);
 				
-			// The old file is deleted before writing, so a failure after this can leave no save at
-			// all.
+			// The data is written to a temporary file that then replaces the save, so a failure
+			// before that leaves the old save whole.
 			stream = GetFileStreamWrite();
 			if( stream != null)
 			{				
@@ -604,6 +604,11 @@ public class Profile : MonoBehaviour
 								
 				writer.Write(encryptData);
 				writer.Flush();			
+				stream.Close();
+				if (File.Exists(file))
+					File.Replace(file + ".tmp", file, null);
+				else
+					File.Move(file + ".tmp", file);
 			}
 			else
 			{
@@ -690,7 +695,7 @@ public class Profile : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Gets the FileStream for writing in the save file.
+	/// Gets the FileStream for writing the temporary file that Save puts in place of the save file.
 	/// </summary>
 	/// <returns>The FileStream for writing.</returns>
 	static FileStream GetFileStreamWrite()
@@ -699,7 +704,7 @@ public class Profile : MonoBehaviour
 		
 		try
 		{
-			FileInfo file = new FileInfo(GetSaveFileFullPath());
+			FileInfo file = new FileInfo(GetSaveFileFullPath() + ".tmp");
 			
 			if (!file.Exists)
 			{

@@ -165,7 +165,8 @@ public class ResultsManager : MonoBehaviour
 	{
 		Debug.Log( "ResultsManager.PlayAgain" );
 		
-		// Subscribes on every press, so repeated presses add LoadGame more than once to OnClose.
+		// Removed first, so repeated presses leave LoadGame on OnClose once.
+		offerItemPopup.OnClose -= LoadGame;
 		offerItemPopup.OnClose += LoadGame;
 		offerItemPopup.TryToOpen();
 	}

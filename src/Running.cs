@@ -198,7 +198,7 @@ public class Running : MonoBehaviour, IMovement {
             if (target.x > maxSpeed)
                 target.x = maxSpeed;
 
-            speed = target;
+            Speed = target;
 
             runAnimation = speed.x > runFasterSpeed ? RUN_FASTER : RUN;
         }
@@ -310,7 +310,7 @@ public class Running : MonoBehaviour, IMovement {
         // The level's speed increase multiplies the current speed, so the increases add up from
         // one level to the next.
         target.x *= level.speedIncrease;
-        speed = target;
+        Speed = target;
 
         runAnimation = speed.x > runFasterSpeed ? RUN_FASTER : RUN;
 
@@ -496,9 +496,9 @@ public class Running : MonoBehaviour, IMovement {
     #region Attack animation
     public void SetAttackAnimationLength(float length) {
         var attackState = myAnimation[ATTACK];
-        // The clip speed is rescaled so the attack lasts the given number of seconds. For example,
-        // a 1 second clip at speed 1 with a length of 0.5 plays at speed 2.
-        attackState.speed = (attackState.speed * attackState.length) / length;
+        // The clip speed is set so the attack lasts the given number of seconds. For example, a 1
+        // second clip with a length of 0.5 plays at speed 2.
+        attackState.speed = attackState.length / length;
     }
     
     public void AttackAnimation(bool pressed) {

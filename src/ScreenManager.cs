@@ -56,8 +56,9 @@ public class ScreenManager : MonoBehaviour
 	
 	private void OnDisable()
 	{
-		// Cleared even for unnamed screens, so disabling any ScreenManager empties CurrentScreen.
-		currentScreen = string.Empty;
+		// Cleared only when this screen is the current one.
+		if( currentScreen == screen )
+			currentScreen = string.Empty;
 		
 		if( !string.IsNullOrEmpty(screen) )
 		{
@@ -73,11 +74,10 @@ public class ScreenManager : MonoBehaviour
 	/// </param>
 	public static void ScreenChanged( string screen )
 	{
-		// CurrentScreen is only updated when someone listens to OnScreenChanged.
+		currentScreen = screen;
+		
 		if( OnScreenChanged != null )
 		{
-			currentScreen = screen;
-			
 			OnScreenChanged( screen );
 		}
 	}

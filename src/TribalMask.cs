@@ -24,6 +24,8 @@ public class TribalMask : EquipInGame {
 
     NaturesEssence naturesEssence;
 
+    void Awake() { originalGlowColor = glowMaterial.color; }
+
     void OnDisable() { glowMaterial.color = originalGlowColor; }
 
     public override bool Active(int level) {
@@ -54,7 +56,7 @@ public class TribalMask : EquipInGame {
         // An interval of int.MaxValue stops blessed stones from being spawned on this schedule.
         PlatformController.SetStuffInterval(Environment.Stuff.BlessedStone, int.MaxValue);
         glowMaterial.color = originalGlowColor;
-        return false;
+        return true;
     }
 
     /// <summary>

@@ -14,9 +14,9 @@ public class Trunk : Environment {
 	}
 	
 	void OnEnable() {
-		// The y rotation, as a whole number of degrees, picks which spot layout matches this
-		// orientation.
-		int rotation = (int) myTransform.rotation.eulerAngles.y;
+		// The y rotation, rounded to a whole number of degrees, picks which spot layout matches
+		// this orientation.
+		int rotation = (int) Mathf.Round( myTransform.rotation.eulerAngles.y );
 		string title = rotation.ToString();
 
 		if( spots.ContainsKey( title ) )
@@ -46,6 +46,7 @@ public class Trunk : Environment {
 		if( !spot.ShouldSpawn() ) yield break;
 
 		var config = spot.PickConfig( LevelManager.CurrentLevel.mode );
+		if( config == null ) yield break;
 		foreach( var draw in config.Draws ) {
 			Create( TrunkController.GetStuff( draw.Type ), draw.Positions );
 		}

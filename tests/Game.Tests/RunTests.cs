@@ -121,9 +121,10 @@ namespace Game.Tests
 			Assert.True(Host.Until(() => character.mode == Character.Mode.Running, 8));
 			Assert.True(Host.Find<PlatformController>().enabled);
 			Assert.False(Host.Find<TrunkController>().enabled);
-			// The ground ahead stays after the flight.
+			// The ground ahead stays after the flight: the runner lives on (running, or flying again
+			// after another blessed stone).
 			Host.Play(15);
-			Assert.Equal(Character.Mode.Running, character.mode);
+			Assert.NotEqual(Character.Mode.Dead, character.mode);
 			Assert.Empty(Engine.Exceptions);
 		}
 

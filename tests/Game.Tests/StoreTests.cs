@@ -161,7 +161,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AMissingProfileStartsFreshAndACorruptOneIsLogged()
+		public void AMissingOrCorruptProfileStartsFreshAndACorruptOneIsLogged()
 		{
 			Host.Launch("StartMenuScene");
 			Host.Wait(0.1f);
@@ -183,6 +183,8 @@ namespace Game.Tests
 				System.Console.SetOut(console);
 			}
 			Assert.Contains("[Profile:Load] Error:", output.ToString());
+			Assert.Empty(Engine.Exceptions);
+			Assert.Equal(0, Profile.TotalCoins);
 		}
 	}
 }
