@@ -79,7 +79,7 @@ public class ForestParticles : MonoBehaviour {
 	private bool emit = true;
 	
 	//tempo de emissao atual, sera o mesmo valor que "timeToEmit" mas reiniciado.
-	private float timeSinceLastEmit;
+	private float lastEmitTime;
 	
 	// array de particulas, um array será instanciado de acordo com o maximo de particulas para assim 
 	// a particula ser consultada com seus dados e alterada logo em seguida.
@@ -91,7 +91,7 @@ public class ForestParticles : MonoBehaviour {
 		this.emit = emit;
 		// Setting the time to timeToEmit makes the timer check run on the next re-enable only once
 		// Time.time has passed 2 × timeToEmit.
-		if(emit == false) timeSinceLastEmit=timeToEmit;
+		if(emit == false) lastEmitTime=timeToEmit;
 	}
 	
 	//funçao q instancia todos os objetos vazios que serao utilizados
@@ -136,13 +136,13 @@ public class ForestParticles : MonoBehaviour {
 	{
 		if(emit)
 		{
-			// timeSinceLastEmit holds the last emit time, not a duration, despite its name.
-			if(Time.time-timeSinceLastEmit>timeToEmit)
+			// lastEmitTime holds the time of the last emit, not a duration.
+			if(Time.time-lastEmitTime>timeToEmit)
 			{
 				// A new coroutine starts every interval; several can run at once if emission takes
 				// longer than timeToEmit.
 				StartCoroutine(Emit());
-				timeSinceLastEmit = Time.time;
+				lastEmitTime = Time.time;
 			}
 		}
 		
