@@ -72,8 +72,7 @@ public class Flying : MonoBehaviour, IMovement {
         speed = flapSpeed;
         // With a gravityMultiplier of 0.5 and default gravity of (0, -9.81, 0), acceleration comes
         // to (0, -4.905, 0).
-        var newAcceleration = Physics.gravity * gravityMultiplier;
-        acceleration = newAcceleration;
+        acceleration = Physics.gravity * gravityMultiplier;
 
         state = State.Init;
         moveDirection = Vector3.zero;
