@@ -167,8 +167,7 @@ public class AvatarChangesManager : MonoBehaviour
 	
 	public static void EnableNaturesEssence(float lifeTime)
 	{ 
-        NaturesEssence natures = (NaturesEssence) Instance.naturesEssence;
-        natures.Enable(lifeTime);
+        Instance.naturesEssence.Enable(lifeTime);
 	}
 	
 	public static void EnableExtraLife(int newLive)
