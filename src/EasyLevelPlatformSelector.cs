@@ -16,10 +16,10 @@ public class EasyLevelPlatformSelector : PlatformSelector
         float v0 = character.speed.y;
         float a = character.acceleration.y;
 
-        // With a negative gravity a this is the time of the jump apex; a of zero gives an infinite
-        // or NaN time.
-        float time = -v * v0 / a;
-        float y = FormulaY(time, v, v0, a);
+        // With a negative gravity a this is the distance run up to the jump apex; a of zero gives an
+        // infinite or NaN distance.
+        float apexDistance = -v * v0 / a;
+        float y = FormulaY(apexDistance, v, v0, a);
 
         float min = 0;
         // The height is capped both by the jump apex and by 40% of the spawn area's height.
