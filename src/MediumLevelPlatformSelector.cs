@@ -17,8 +17,8 @@ public class MediumLevelPlatformSelector : PlatformSelector
         float t = Running.Instance.jumpTime;
 
         // The two-phase jump follows the Extreme selector; here only Probability differs.
-        float time = -v * v0 / a;
-        float hFloor = FormulaY(time, v, v0, a);
+        float apexDistance = -v * v0 / a;
+        float hFloor = FormulaY(apexDistance, v, v0, a);
         float hCeil = v * t;
         float hCeil2 = v0 * t;
 
