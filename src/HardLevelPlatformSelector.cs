@@ -16,10 +16,10 @@ public class HardLevelPlatformSelector : PlatformSelector
         float a = character.acceleration.y;
         float t = Running.Instance.jumpTime;
 
-        // The apex time and the two phases match the Extreme selector; here only Probability
+        // The apex distance and the two phases match the Extreme selector; here only Probability
         // differs.
-        float time = -v * v0 / a;
-        float hFloor = FormulaY(time, v, v0, a);
+        float apexDistance = -v * v0 / a;
+        float hFloor = FormulaY(apexDistance, v, v0, a);
         float hCeil = v * t;
         float hCeil2 = v0 * t;
 
@@ -48,8 +48,8 @@ public class HardLevelPlatformSelector : PlatformSelector
 
         float y1 = y0 + h;
 
-        // This logs a bad apex time separately, which happens when acceleration.y is zero.
-        if (Single.IsNaN(time) || Single.IsInfinity(time))
+        // This logs a bad apex distance separately, which happens when acceleration.y is zero.
+        if (Single.IsNaN(apexDistance) || Single.IsInfinity(apexDistance))
             Debug.Log("HardLevelPlatformSelector up: X1 error");
         if (Single.IsNaN(x1) || Single.IsInfinity(x1))
             Debug.Log("HardLevelPlatformSelector up: X error");
