@@ -18,8 +18,8 @@ public class ExtremeLevelPlatformSelector : PlatformSelector
         // arc under gravity.
         float t = Running.Instance.jumpTime;
 
-        float time = -v * v0 / a; // Time till max height
-        float hFloor = FormulaY(time, v, v0, a); // Height floor for platform
+        float apexDistance = -v * v0 / a; // Distance run till max height
+        float hFloor = FormulaY(apexDistance, v, v0, a); // Height floor for platform
         // Running at speed v for jumpTime t covers v * t; with v = 10 and t = 0.3 that is 3 units.
         float hCeil = v * t; // Height ceiling for platform
         float hCeil2 = v0 * t; // Height ceiling for platform
