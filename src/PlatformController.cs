@@ -162,7 +162,7 @@ public class PlatformController : MonoBehaviour {
 	void Start() {
 		// The selector is chosen here and not in Awake, because selectorDictionary is only filled
 		// in Awake.
-		selector = (PlatformSelector) selectorDictionary[Level.EASY];
+		selector = selectorDictionary[Level.EASY];
 		queue.AddFirst(initialPlatform);
 		started = true;
 	}
@@ -312,6 +312,6 @@ public class PlatformController : MonoBehaviour {
 	}
 	
 	void OnLevelUpdated(Level level) {
-		selector = (PlatformSelector) selectorDictionary[level.mode];
+		selector = selectorDictionary[level.mode];
 	}
 }
