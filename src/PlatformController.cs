@@ -292,9 +292,9 @@ public class PlatformController : MonoBehaviour {
 	
 	void Create() {
 		Platform.Position position;
-		Vector3 previousPosition;
-		GameObject nextPlatform = selector.NextPlatform(currentPlatform, out previousPosition, out position);
-		GameObject newPlatform = Spawner.Spawn(nextPlatform, previousPosition, Quaternion.identity);
+		Vector3 spawnPosition;
+		GameObject nextPlatform = selector.NextPlatform(currentPlatform, out spawnPosition, out position);
+		GameObject newPlatform = Spawner.Spawn(nextPlatform, spawnPosition, Quaternion.identity);
 		// Generated platforms go under the shared storage object, while the default platform made
 		// in Create(prefab) stays under this controller.
 		newPlatform.transform.parent = GameManager.Storage;
