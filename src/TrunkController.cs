@@ -76,11 +76,11 @@ public class TrunkController : MonoBehaviour {
 		if (spawnArea != null && spawnArea.gameObject.active) {
 			// Lowers the bottom of the spawn area more on narrow screens. Example: 16:9 gives
 			// 3/1.78 ≈ 1.69. The same amount widens the random height.
-			float pixels = 3f / ((float) Screen.width / Screen.height);
+			float extraHeight = 3f / ((float) Screen.width / Screen.height);
 			Bounds b = spawnArea.bounds;
-			b.min = new Vector3(b.min.x, b.min.y - pixels, b.min.z);
+			b.min = new Vector3(b.min.x, b.min.y - extraHeight, b.min.z);
 			bounds = b;
-			randomHeight += pixels;
+			randomHeight += extraHeight;
 		}
 	}
 	
