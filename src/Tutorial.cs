@@ -33,8 +33,7 @@ public class Tutorial : MonoBehaviour {
 	}
 	
 	void Start() {
-		string state = Profile.RunTutorial ? "On" : "Off";
-		button.SetToggleState(state);
+		button.SetToggleState(Profile.RunTutorial ? "On" : "Off");
 	}
 	
 	/// <summary>
