@@ -26,8 +26,7 @@ public class HUDExtraLifeItem : HUDConsumableItem {
 	}
 	public override void ItemEffect()
 	{
-		 object[] articles = new object[1] {newLife};
-		 HUDConsumableItensControl.Instance.UseItem (this, articles);
+		 HUDConsumableItensControl.Instance.UseItem (this, new object[1] {newLife});
 	}
 	/// <summary>
 	/// Extra life can be used only while running or during a starting boost.
