@@ -32,7 +32,6 @@ public class HUDStartingBoostItem : HUDConsumableItem
 	public override void ItemEffect()
 	{
 		 // The level is sent as the int parameter that UseItem expects in parameters[0].
-		 object[] articles = new object[1] {startingBoostLevel};
-		 HUDConsumableItensControl.Instance.UseItem (this, articles);
+		 HUDConsumableItensControl.Instance.UseItem (this, new object[1] {startingBoostLevel});
 	}
 }
