@@ -648,7 +648,7 @@ public class Profile : MonoBehaviour
 	{
         byte[] keyArray = UTF8Encoding.UTF8.GetBytes("PLACEHOLDER_KEY_0123456789ABCDEF");
         // Corrupt Base64 or a wrong key throws; Load catches it and returns null.
-        byte[] toEncryptArray = Convert.FromBase64String(toDecrypt);
+        byte[] toDecryptArray = Convert.FromBase64String(toDecrypt);
 		
         RijndaelManaged rDel = new RijndaelManaged();
         rDel.Key = keyArray;
@@ -656,7 +656,7 @@ public class Profile : MonoBehaviour
         rDel.Padding = PaddingMode.PKCS7;
 
         ICryptoTransform cTransform = rDel.CreateDecryptor();
-        byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+        byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
 		
         return UTF8Encoding.UTF8.GetString(resultArray);
     }
