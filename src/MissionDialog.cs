@@ -85,8 +85,7 @@ public class MissionDialog : MonoBehaviour
 		}
 		
 		// Shows one queued mission at a time; showing blocks the next until the coroutine ends.
-		Mission m = missionsToShow.Dequeue();
-		Show(m);
+		Show(missionsToShow.Dequeue());
 		
 		if (missionsToShow.Count == 0)
 		{
