@@ -18,14 +18,14 @@ public class CurrentMissions : MonoBehaviour
 	/// <summary>
 	/// Maps the slot index 0 to 2 to its UIMission for the loop in Start.
 	/// </summary>
-	private Dictionary<int, UIMission> dictionary;
+	private Dictionary<int, UIMission> missionDictionary;
 
     void Awake()
     {
-		dictionary = new Dictionary<int, UIMission>();
-		dictionary.Add(0, mission1);
-		dictionary.Add(1, mission2);
-		dictionary.Add(2, mission3);
+		missionDictionary = new Dictionary<int, UIMission>();
+		missionDictionary.Add(0, mission1);
+		missionDictionary.Add(1, mission2);
+		missionDictionary.Add(2, mission3);
     }
 
 	
@@ -40,7 +40,7 @@ public class CurrentMissions : MonoBehaviour
 		{
 			Mission mission = i < missions.Count ? missions[i] : null;
 			
-			UIMission uiMission = dictionary[i];
+			UIMission uiMission = missionDictionary[i];
 			if (mission == null)
 			{
 				uiMission.gameObject.SetActiveRecursively(false);
