@@ -12,7 +12,7 @@ public class AvailableItensCount : MonoBehaviour {
 	{
 		int amount = 0;
 		//Get available itens
-		int player = Profile.TotalCoins;
+		int playerCoins = Profile.TotalCoins;
 		
 		//Loop
 		List<ConsumableItemData> consumables = InventoryDispatcher.ConsumableList();
@@ -20,7 +20,7 @@ public class AvailableItensCount : MonoBehaviour {
 		{
 			// Every consumable counts because they can be bought repeatedly; equipment counts only
 			// if not yet bought.
-			if( consumable.price <= player)
+			if( consumable.price <= playerCoins)
 			{
 				amount++;
 			}
@@ -29,7 +29,7 @@ public class AvailableItensCount : MonoBehaviour {
 		List<EquipmentItemData> equips = InventoryDispatcher.AvailableEquipments();
 		foreach ( EquipmentItemData equip in equips )
 		{
-			if(!equip.bought && equip.price <= player)
+			if(!equip.bought && equip.price <= playerCoins)
 			{
 				amount++;
 			}
