@@ -175,22 +175,22 @@ public class InventoryDispatcher : MonoBehaviour
 			return null;
 
 		var equipList = Instance.GetEquipmentList();
-		EquipmentItemData toBuyItem = null;
+		EquipmentItemData lastBought = null;
 		
 		for (int i = 0; i < equipList.Count; i++)
 		{
 			// Keeps the highest level among bought items, so gaps in buying order do not matter.
 			if (equipList[i].group == groupName && equipList[i].bought)
 			{
-				if (toBuyItem == null)
-					toBuyItem = equipList[i];
+				if (lastBought == null)
+					lastBought = equipList[i];
 
-				else if (equipList[i].level > toBuyItem.level)
-					toBuyItem = equipList[i];
+				else if (equipList[i].level > lastBought.level)
+					lastBought = equipList[i];
 			}
 		}
 		
-		return toBuyItem;
+		return lastBought;
 	}
 	
 	//	returns the next available item of specific group using level as index
