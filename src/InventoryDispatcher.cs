@@ -118,8 +118,7 @@ public class InventoryDispatcher : MonoBehaviour
 			return bought;
 		
 		//	otherwise return the next one in the level index, the normal
-		var next = NextAvailableItem(group);
-		return next;
+		return NextAvailableItem(group);
 	}
 	
 	public static ConsumableItemData ConsumableByType(ItemData.ItemGroup itemGroup)
