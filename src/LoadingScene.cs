@@ -57,7 +57,6 @@ public class LoadingScene : MonoBehaviour
 		//----- ACTIVATE FIRST LOADING ICON------//
 		buttons[currentIndex].GetComponent<UIButton>().SetControlState(UIButton.CONTROL_STATE.ACTIVE);
 		
-		AsyncOperation async = Application.LoadLevelAsync(sceneName);
-		yield return async;
+		yield return Application.LoadLevelAsync(sceneName);
 	}
 }
