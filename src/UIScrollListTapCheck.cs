@@ -66,7 +66,7 @@ public class UIScrollListTapCheck : MonoBehaviour
 				
 				// Selection is reported and the press released before the item's own click handler
 				// runs.
-				scrollList.DidSelect( (IUIListObject) itemPressed );
+				scrollList.DidSelect( itemPressed );
 				scrollList.PointerReleased();
 
 				Item item = itemPressed.GetComponent<Item>();						
