@@ -150,7 +150,7 @@ public class Popup : MonoBehaviour
 			back.GetComponent<BoxCollider>().enabled = false;
 		for( int i = 0; i < scrollList.sceneItems.Length; i++ )
 		{
-			GameObject itemList = ( GameObject ) scrollList.sceneItems[i];
+			GameObject itemList = scrollList.sceneItems[i];
 			itemList.GetComponent<BoxCollider>().enabled = false;
 			BoxCollider[] colliders = itemList.GetComponentsInChildren<BoxCollider>();
 			// Only the second collider in each list item's hierarchy is disabled, besides the
@@ -184,7 +184,7 @@ public class Popup : MonoBehaviour
 			back.GetComponent<BoxCollider>().enabled = true;
 		for( int i = 0; i < scrollList.sceneItems.Length; i++ )
 		{
-			GameObject itemList = ( GameObject ) scrollList.sceneItems[i];
+			GameObject itemList = scrollList.sceneItems[i];
 			itemList.GetComponent<BoxCollider>().enabled = true;
 			BoxCollider[] colliders = itemList.GetComponentsInChildren<BoxCollider>();
 			if( colliders.Length > 1 )
