@@ -150,9 +150,9 @@ public class Popup : MonoBehaviour
 			back.GetComponent<BoxCollider>().enabled = false;
 		for( int i = 0; i < scrollList.sceneItems.Length; i++ )
 		{
-			GameObject itemList = scrollList.sceneItems[i];
-			itemList.GetComponent<BoxCollider>().enabled = false;
-			BoxCollider[] colliders = itemList.GetComponentsInChildren<BoxCollider>();
+			GameObject listItem = scrollList.sceneItems[i];
+			listItem.GetComponent<BoxCollider>().enabled = false;
+			BoxCollider[] colliders = listItem.GetComponentsInChildren<BoxCollider>();
 			// Only the second collider in each list item's hierarchy is disabled, besides the
 			// item's own.
 			if( colliders.Length > 1 )
@@ -184,9 +184,9 @@ public class Popup : MonoBehaviour
 			back.GetComponent<BoxCollider>().enabled = true;
 		for( int i = 0; i < scrollList.sceneItems.Length; i++ )
 		{
-			GameObject itemList = scrollList.sceneItems[i];
-			itemList.GetComponent<BoxCollider>().enabled = true;
-			BoxCollider[] colliders = itemList.GetComponentsInChildren<BoxCollider>();
+			GameObject listItem = scrollList.sceneItems[i];
+			listItem.GetComponent<BoxCollider>().enabled = true;
+			BoxCollider[] colliders = listItem.GetComponentsInChildren<BoxCollider>();
 			if( colliders.Length > 1 )
 			{
 				colliders[1].enabled = true;
