@@ -16,8 +16,8 @@ public class CreditsCamera : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		float hwRatio = (float)Screen.width / (float)Screen.height;
-		cam.orthographicSize /= Mathf.Sqrt(hwRatio);
+		float aspectRatio = (float)Screen.width / (float)Screen.height;
+		cam.orthographicSize /= Mathf.Sqrt(aspectRatio);
 	}
 	
 }
