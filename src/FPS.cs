@@ -40,8 +40,7 @@ public class FPS : MonoBehaviour
             // total average
             var fps = accum/frames;
             // Frames of 0.1 s and 0.05 s give 10 and 20, averaging 15.00 FPS.
-            var format = string.Format("{0:F2} FPS", fps);
-            strFps = format;
+            strFps = string.Format("{0:F2} FPS", fps);
             if (fps < 10)
                 color = Color.red;
             else if (fps < 30)
