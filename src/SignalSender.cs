@@ -12,8 +12,7 @@ public class SignalSender
 	bool hasFired;
 	
 	public SignalSender (GameObject go, bool onlyOnce) {
-		var item = new ReceiverItem(go);
-		receivers = new ReceiverItem[] { item };
+		receivers = new ReceiverItem[] { new ReceiverItem(go) };
 		this.onlyOnce = onlyOnce;
 	}
 	
