@@ -37,7 +37,7 @@ public class PrefabLibInserter : MonoBehaviour
 			
 			GameObject prefab = PrefabLib.Get(key);
 			if(prefab == null) continue;
-			GameObject gobject = (GameObject) GameObject.Instantiate(prefab);  
+			GameObject.Instantiate(prefab);  
 		}
 	}
 }
